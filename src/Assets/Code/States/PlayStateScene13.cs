@@ -1,0 +1,106 @@
+using Assets.Code.Interfaces;
+using Pathfinding.Ionic.Zip;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Assets.Code.States
+{
+    //Play state1 handles what happens when the player has been selected to play
+    //This may be split to another class such as menu state
+    public class PlayStateScene13 : IStateBase
+    {
+        private StateManager manager;
+        public Vector3 startPosition = new Vector3(-2, 10.5f, -4);
+
+        /// <summary>
+        /// Loads TheGarden_2 only when it is not already active, then places or creates the player
+        /// at the start point.
+        /// </summary>
+        public PlayStateScene13(StateManager managerRef)
+        {
+            manager = managerRef;
+
+
+
+            if (SceneManager.GetActiveScene().name != "TheGarden_2")
+            {
+                SceneManager.LoadScene("TheGarden_2");
+            }
+
+
+
+            // A player already held by the manager is moved and turned instead of being created
+            // again, so only one player exists.
+            if (manager.Player == null)
+            {
+                manager.CreateThePlayer(startPosition, Quaternion.Euler(0, 0, 0));
+            }
+            else
+            {
+                manager.Player.transform.position = startPosition;
+                manager.Player.transform.rotation = Quaternion.Euler(0, 0, 0);
+
+            }
+
+
+
+            StateManager.manager.startPosition = startPosition;
+
+            // The saved health and mana are strings, and int.Parse throws if either one is empty
+            // or not a number.
+            int healthParser = int.Parse(Game.current.Level.playerHealth);
+            int manaParser = int.Parse(Game.current.Level.manaHealth);
+            HealthManager.instance.playerHealth = healthParser;
+            HealthManager.instance.manaHealth = manaParser;
+
+
+            manager.gameRef.Level.name = "PlayStateScene13";
+            manager.gameRef.Level.number = "13";
+
+            // The highest level only ever goes up. Entering level 13 with highest "15" keeps "15".
+            int numberLevelcounter = int.Parse(Game.current.Level.number);
+            int highestLevelCounter = int.Parse(Game.current.Level.highestLevelNumber);
+
+            if (numberLevelcounter > highestLevelCounter)
+            {
+                Game.current.Level.highestLevelNumber = Game.current.Level.number;
+            }
+
+            // The companion shows only when oliUnlocked is 1; any other number hides it.
+            int oliCounter = int.Parse(Game.current.Level.oliUnlocked);
+            if (oliCounter == 1)
+            {
+                manager.AddOli();
+            }
+            else
+            {
+                manager.HideOli();
+
+
+            }
+            // This player's row is updated and then saved, so the save holds the new level name
+            // and highest level.
+            Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
+            Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 2] = Game.current.Level.highestLevelNumber;
+            SaveLoad.Save();
+
+
+
+            
+
+
+        }
+
+        //Basic Update
+        public void StateUpdate()
+        {
+
+        }
+
+        public void ShowIt()
+        {
+
+
+        }
+    }
+}

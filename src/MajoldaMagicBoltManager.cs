@@ -1,0 +1,138 @@
+using UnityEngine;
+
+/// <summary>
+/// Same enemy bolt behaviour, but keeps its particle trail alive briefly after impact.
+/// </summary>
+public class MajoldaMagicBoltManager : MonoBehaviour
+{
+    public GameObject magicBoltExplosionRef;
+    Quaternion rotation;
+    Vector3 position;
+    public GameObject particleTrail;
+    /// <summary>
+    /// Force is added per rendered frame, so acceleration depends on frame rate.
+    /// </summary>
+    float magicBoltForce = 25f;
+
+    public int magicDamage = 10;
+
+    //Collision Tags
+    string playerTag = "Player";
+    string groundTag = "Ground";
+    string magicTag = "MagicBoltReceiver";
+    string wallTag = "Wall";
+    string portcullisTag = "Portcullis";
+    string stairTag = "Stair";
+    string doorTag = "Door";
+    string potionTag = "Potion";
+    string switchTag = "Switch";
+    string chestTag = "Chest";
+    string leverTag = "Lever";
+    string elevatorDoorTag = "ElevatorDoor";
+    string elevatorSwitchTag = "ElevatorSwitch";
+    string crystalBallTag = "Crystalball";
+    string oliCageTag = "OliCage";
+    string keyDoorTag = "KeyDoor";
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        //Move Object Forward
+        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
+    }
+
+    void OnCollisionEnter(Collision Col)
+    {
+        //Get Collision Data Contacts
+        ContactPoint contact = Col.contacts[0];
+
+        //Find rotation of collision contact point
+        rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
+
+        //Find location of collision contact point
+        position = contact.point;
+
+        //Check for Collider Tags
+        if (Col.gameObject.CompareTag(groundTag) ||
+            Col.gameObject.CompareTag(wallTag) ||
+            Col.gameObject.CompareTag(portcullisTag) ||
+            Col.gameObject.CompareTag(doorTag) ||
+            Col.gameObject.CompareTag(stairTag) ||
+            Col.gameObject.CompareTag(potionTag) ||
+            Col.gameObject.CompareTag(switchTag) ||
+            Col.gameObject.CompareTag(chestTag) ||
+            Col.gameObject.CompareTag(leverTag) ||
+            Col.gameObject.CompareTag(elevatorDoorTag) ||
+            Col.gameObject.CompareTag(elevatorSwitchTag) ||
+            Col.gameObject.CompareTag(crystalBallTag) ||
+            Col.gameObject.CompareTag(oliCageTag) ||
+            Col.gameObject.CompareTag(keyDoorTag))
+        {
+            //Instantiate particles
+            Instantiate(magicBoltExplosionRef, position, rotation);
+
+            // The trail is stopped and unparented before this object is destroyed, so existing
+            // particles fade out instead of vanishing.
+            particleTrail.GetComponent<ParticleSystem>().Stop();
+            particleTrail.transform.parent = null;
+
+            // Gives the stopped trail 3 seconds to fade out before it is removed.
+            Destroy(particleTrail, 3f);
+
+            //Destroy Particles
+            Destroy(this.gameObject);
+        }
+    }
+
+    void FixedUpdate()
+    {
+
+        // A 0.5 unit ray catches the player ahead of contact.
+        if (Physics.Raycast(transform.position, transform.forward, out RaycastHit hit, 0.5f))
+        {
+            //Hit PLAYER
+            if (hit.collider.CompareTag(playerTag))
+            {
+                // Here the forward axis follows the normal, unlike the up axis used for scenery.
+                rotation = Quaternion.FromToRotation(Vector3.forward, hit.normal);
+
+                //Determine relative position offset so VFX
+                //is more central to player
+                var relativePlayerPos = transform.TransformDirection(new Vector3(0, 0, -0.2f));
+                position = hit.point + relativePlayerPos;
+
+                //Player takes damage
+                HealthManager.instance.DecrementHealth(magicDamage);
+                HealthManager.instance.UpdateContactPoint(position);
+
+                //Instantiate particles
+                Instantiate(magicBoltExplosionRef, position, rotation);
+
+                //Destroy Particles
+                Destroy(this.gameObject);
+            }
+
+            //Hit GROUND
+            if (hit.collider.CompareTag(groundTag) ||
+                hit.collider.CompareTag(magicTag))
+            {
+                //Determine relative position offset so VFX
+                //is more central to player
+                var relativePlayerPos = transform.TransformDirection(new Vector3(0, 0, -0.2f));
+                position = hit.point + relativePlayerPos;
+                // Uses the rotation left from an earlier hit, or identity if none occurred.
+                Instantiate(magicBoltExplosionRef, position, rotation);
+
+                //Destroy Particles
+                Destroy(this.gameObject);
+            }
+        }
+    }
+}

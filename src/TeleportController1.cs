@@ -1,0 +1,29 @@
+using Assets.Code.States;
+using UnityEngine;
+
+public class TeleportController1 : MonoBehaviour
+{
+    StateManager manager;
+    public GameObject gameManagerRef;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Needs an object named "GameManager" carrying a StateManager.
+        gameManagerRef = GameObject.Find("GameManager");
+        manager = gameManagerRef.GetComponent<StateManager>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Fires for any collider, on every physics step it stays inside.
+    /// </summary>
+    void OnTriggerStay()
+    {
+        manager.SwitchState(new PlayStateScene3(manager));
+    }
+}
