@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Assets.Code.Exceptions;
-using Assets.Code.Extentions;
 using Assets.Code.States;
 using Assets.Code.Interfaces;
-using Assets.Code.Actors.Player;
 
 /// <summary>
 /// Has the same pause and quit behaviour as UI_Manager. With both in one scene, a single "Cancel"

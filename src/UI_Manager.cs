@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Assets.Code.Exceptions;
-using Assets.Code.Extentions;
 using Assets.Code.States;
 using Assets.Code.Interfaces;
-using Assets.Code.Actors.Player;
 
 /// <summary>
 /// Toggles pause with the "Cancel" input by setting Time.timeScale, and returns to the menu scene.

@@ -1,5 +1,4 @@
 using Assets.Code.Interfaces;
-using Pathfinding.Ionic.Zip;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
