@@ -429,6 +429,21 @@ public class StateManager : MonoBehaviour
         nextLevelNumber = thisNextLevelNumber;
     }
 
+    public void PlayFirstLevel()
+    {
+        LoadLevel(1);
+    }
+
+    /// <summary>
+    /// Goes on at a saved state name: "PlayStateSceneN" loads level N, any other name (such as
+    /// "SetUpState") opens the level select.
+    /// </summary>
+    public void ContinueLevel(string stateName)
+    {
+        if (stateName.StartsWith("PlayStateScene")) LoadLevel(int.Parse(stateName.Substring("PlayStateScene".Length)));
+        else SwitchState(new SetupState(manager));
+    }
+
 
     public void LoadLevelShow()
     {

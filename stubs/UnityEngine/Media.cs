@@ -35,6 +35,7 @@ namespace UnityEngine
         {
             RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
             QualitySettings.vSyncCount = 1;
+            DynamicGI.emissive.Clear();
             Screen.SetResolution(1920, 1080, true);
         }
     }
@@ -354,6 +355,13 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+    }
+
+    /// <summary>Global illumination: the emissive colour last pushed for each renderer is recorded.</summary>
+    public static class DynamicGI
+    {
+        internal static readonly Dictionary<Renderer, Color> emissive = new Dictionary<Renderer, Color>();
+        public static void SetEmissive(Renderer renderer, Color color) { emissive[renderer] = color; }
     }
 
     public static class QualitySettings
