@@ -38,9 +38,11 @@ public class End_Credits_Manager : MonoBehaviour
     {
         // Setup runs on the first Update rather than in Start, after every Start has filled the
         // references.
-        if (doOnce)
+        if (doOnce && StateManager.manager.Player != null)
         {
             doOnce = false;
+            // Taken again: through LoadLevel(27) the player is made only after this scene's Start.
+            Start();
             // Parenting the player to the ship carries the player along with the ship's movement.
             PlayerRef.transform.parent = ShipRef.transform;
             Camera_PlayerViewRef.GetComponent<Camera>().enabled = false;

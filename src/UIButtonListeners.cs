@@ -133,7 +133,8 @@ public class UIButtonListeners : MonoBehaviour {
 
     void Update() {
 
-
+        // Escape (the Cancel button) pauses and resumes play, as the header says; in the menus it does not.
+        if (Input.GetButtonDown("Cancel") && StateManager.manager.Player != null) SwitchPause();
 
     }
 

@@ -444,19 +444,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>An active object by name; "A/B" matches the end of its path, "/A/B" a path from a root.</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
+            bool rooted = name.StartsWith("/");
+            string[] parts = name.Trim('/').Split('/');
+            return StandIn.AllGameObjects.FirstOrDefault(g =>
             {
-                string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in StandIn.AllGameObjects.Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy))
-                {
-                    Transform t = root.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return StandIn.AllGameObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+                if (!g.activeInHierarchy) return false;
+                Transform t = g.transform;
+                for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+                    if (t == null || t.name != parts[i]) return false;
+                return !rooted || t == null;
+            });
         }
 
         public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
