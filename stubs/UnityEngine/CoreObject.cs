@@ -161,19 +161,31 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        /// <summary>Calls a message of this behaviour by name (any access, no argument); coroutine methods are started.</summary>
-        internal void CallMessage(string message)
+        /// <summary>
+        /// Calls a message of this behaviour by name (any access), with no argument or, when one is given, with it
+        /// where the method takes one; coroutine methods are started; an exception is logged, as Unity does.
+        /// </summary>
+        internal void CallMessage(string message, object arg = null, bool hasArg = false)
         {
-            if (Messages.Find(GetType(), message, 0) == null) return;
+            if (Messages.Find(GetType(), message, 0) == null && (!hasArg || Messages.Find(GetType(), message, 1) == null)) return;
             try
             {
-                object result = Messages.Invoke(this, message, null, false);
+                object result = Messages.Invoke(this, message, arg, hasArg);
                 if (result is IEnumerator routine && gameObject.activeInHierarchy) Coroutines.Start(this, routine, null);
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
             }
+        }
+
+        /// <summary>Stops this behaviour's work and sends OnDisable (if it was running) and OnDestroy.</summary>
+        internal void TearDown(bool wasRunning)
+        {
+            Coroutines.StopAll(this);
+            StandIn.CancelInvoke(this, null);
+            if (wasRunning && enabled && awakened) CallMessage("OnDisable");
+            if (awakened) CallMessage("OnDestroy");
         }
     }
 
@@ -325,13 +337,7 @@ namespace UnityEngine
         internal void RemoveComponent(Component c)
         {
             if (c.destroyed || c is Transform) return;
-            if (c is MonoBehaviour mb)
-            {
-                Coroutines.StopAll(mb);
-                StandIn.CancelInvoke(mb, null);
-                if (mb.awakened && activeInHierarchy && mb.enabled) mb.CallMessage("OnDisable");
-                if (mb.awakened) mb.CallMessage("OnDestroy");
-            }
+            if (c is MonoBehaviour mb) mb.TearDown(activeInHierarchy);
             c.destroyed = true;
             components.Remove(c);
         }
@@ -341,15 +347,8 @@ namespace UnityEngine
             if (destroyed) return;
             bool wasActive = activeInHierarchy;
             foreach (GameObject go in SelfAndDescendants().Reverse().ToList())
-            {
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Coroutines.StopAll(mb);
-                    StandIn.CancelInvoke(mb, null);
-                    if (wasActive && go.activeInHierarchy && mb.enabled && mb.awakened) mb.CallMessage("OnDisable");
-                    if (mb.awakened) mb.CallMessage("OnDestroy");
-                }
-            }
+                    mb.TearDown(wasActive && go.activeInHierarchy);
             foreach (GameObject go in SelfAndDescendants().ToList())
             {
                 go.destroyed = true;
@@ -430,18 +429,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
-            {
-                if (mb.destroyed || !Messages.Has(mb.GetType(), method)) continue;
-                try
-                {
-                    object result = Messages.Invoke(mb, method, arg, true);
-                    if (result is IEnumerator routine && activeInHierarchy) Coroutines.Start(mb, routine, null);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
+                if (!mb.destroyed) mb.CallMessage(method, arg, true);
         }
 
         /// <summary>An active object by name; "A/B" matches the end of its path, "/A/B" a path from a root.</summary>
