@@ -7,35 +7,7 @@ using Xunit;
 /// <summary>The player's classes as a level holds them: the first scene's GameManager and HUD, the Player prefab.</summary>
 public class PlayerTests : WorldTest
 {
-    public PlayerTests()
-    {
-        // The first scene as the player program opens it; each test then lays its level out.
-        Scenes.Install();
-        SceneManager.LoadScene(0);
-        StandIn.Step();
-    }
-
-    /// <summary>StateManager creates the player from the prefab, as the level states do.</summary>
-    private static GameObject StartAt(Vector3 position)
-    {
-        StateManager.manager.CreateThePlayer(position, Quaternion.identity);
-        StandIn.Run(0.1f);
-        return StateManager.manager.Player;
-    }
-
-    private static void Floor(int fromZ, int toZ, float y = 0f)
-    {
-        for (int z = fromZ; z <= toZ; z++) Box("Floor", new Vector3(0, y - 0.05f, z), new Vector3(1, 0.1f, 1), "Ground");
-    }
-
-    private static void Tap(string key)
-    {
-        KeyCode code = StandIn.KeyFromName(key);
-        StandIn.Press(code);
-        StandIn.Step();
-        StandIn.Release(code);
-        StandIn.Run(1f);
-    }
+    public PlayerTests() { OpenFirstScene(); }
 
     [Fact]
     public void KeysStepAndTurnOnTheFloorAndAWallStopsTheStep()

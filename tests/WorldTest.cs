@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>Each test starts from an empty world and an empty save folder of its own.</summary>
 public abstract class WorldTest : IDisposable
@@ -22,6 +23,38 @@ public abstract class WorldTest : IDisposable
     {
         StandIn.Reset();
         try { Directory.Delete(dataPath, true); } catch (IOException) { }
+    }
+
+    /// <summary>The first scene as the player program opens it (the GameManager and its HUD); a test then lays its level out.</summary>
+    protected static void OpenFirstScene()
+    {
+        Scenes.Install();
+        SceneManager.LoadScene(0);
+        StandIn.Step();
+    }
+
+    /// <summary>StateManager creates the player from the prefab, as the level states do.</summary>
+    protected static GameObject StartAt(Vector3 position)
+    {
+        StateManager.manager.CreateThePlayer(position, Quaternion.identity);
+        StandIn.Run(0.1f);
+        return StateManager.manager.Player;
+    }
+
+    /// <summary>Floor tiles of 1 unit from z fromZ to toZ (and x fromX to toX), their top at y.</summary>
+    protected static void Floor(int fromZ, int toZ, float y = 0f, int fromX = 0, int toX = 0)
+    {
+        for (int x = fromX; x <= toX; x++)
+            for (int z = fromZ; z <= toZ; z++) Box("Floor", new Vector3(x, y - 0.05f, z), new Vector3(1, 0.1f, 1), "Ground");
+    }
+
+    protected static void Tap(string key)
+    {
+        KeyCode code = StandIn.KeyFromName(key);
+        StandIn.Press(code);
+        StandIn.Step();
+        StandIn.Release(code);
+        StandIn.Run(1f);
     }
 
     protected static GameObject Box(string name, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = false)
