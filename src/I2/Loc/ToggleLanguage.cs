@@ -18,6 +18,7 @@ namespace I2.Loc
             // of 3 becomes 0.
             if (lang_index < 0) lang_index = 0;
             else lang_index = (lang_index + 1) % languages.Count;
+            LocalizationManager.CurrentLanguage = languages[lang_index];
 
             Invoke("test", 3);
         }
