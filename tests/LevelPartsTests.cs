@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using Assets.Code.States;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The level's props (lifts, traps, Oli's cage, cutscenes, effects) laid out as a level holds them, worked
+/// by the player from the start's prefab.</summary>
+public class LevelPartsTests : WorldTest
+{
+    public LevelPartsTests() { OpenFirstScene(); }
+
+    static GameObject Child(string name, GameObject parent, Vector3 localPosition, params System.Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
+    static T Zone<T>(GameObject parent, Vector3 position) where T : Component
+    {
+        GameObject zone = Box(typeof(T).Name, position, new Vector3(0.8f, 0.8f, 0.8f), trigger: true);
+        zone.transform.SetParent(parent.transform);
+        return zone.AddComponent<T>();
+    }
+
+    static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }
+
+    [Fact]
+    public void TheExternalSwitchCallsTheLiftItsDoorOpensAndItsSwitchCarriesThePlayerUp()
+    {
+        Floor(-1, 0);
+        Floor(2, 2, 3f);
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+        // The lift's shaft at z 1, from the ground floor (y 0) to the first floor (y 3).
+        var lift = new GameObject("Lift", typeof(AudioSource));
+        lift.tag = "ElevatorDoor";
+        lift.transform.position = new Vector3(0, 0, 1);
+        GameObject cage = Box("PR_Birdcage_Elevator", new Vector3(0, 0, 1), Vector3.one, "ElevatorDoor");
+        cage.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+        cage.AddComponent<AudioSource>().clip = Clip("hum");
+        cage.transform.SetParent(lift.transform);
+        Box("LiftFloor", new Vector3(0, -0.05f, 1), new Vector3(1, 0.1f, 1), "Ground").transform.SetParent(cage.transform);
+        Child("Birdcage_Elevator", cage, Vector3.zero, typeof(Animator), typeof(AudioSource));
+        GameObject inner = Box("Birdcage_Switch", new Vector3(0.7f, 0.5f, 1), new Vector3(0.2f, 0.4f, 0.4f), "ElevatorSwitch");
+        inner.AddComponent<Animator>();
+        inner.AddComponent<AudioSource>();
+        inner.transform.SetParent(cage.transform);
+        GameObject outer = Box("Birdcage_Switch_Ext", new Vector3(-0.7f, 0.5f, 0), new Vector3(0.2f, 0.4f, 0.4f), "ElevatorSwitch");
+        outer.AddComponent<Animator>();
+        outer.transform.SetParent(lift.transform);
+        var control = lift.AddComponent<Elevator_Control_Plus>();
+        control.liftDestination = new Vector3(0, 3, 0);
+        control.liftTime = 2f;
+        control.elevatorPingClip = Clip("ping");
+        control.LiftBlockRef = Box("LiftBlock", new Vector3(0, 0.5f, 0.6f), new Vector3(1, 1, 0.1f), "Wall");
+        control.LiftBlockRef.GetComponent<Collider>().enabled = false;
+        Zone<MessageCollision_ElevatorDoor>(lift, new Vector3(0, 0.5f, 0));
+        Zone<MessageCollision_ElevatorSwitchExternal>(lift, new Vector3(0, 0.5f, 0));
+        Zone<MessageCollision_ElevatorSwitch>(cage, new Vector3(0, 0.5f, 1));
+        cage.transform.position = new Vector3(0, 3, 1); // the lift waits upstairs
+        StandIn.Step();
+
+        Tap("q");
+        Tap("f"); // the switch beside the shaft calls the lift down, empty
+        StandIn.Run(1.5f);
+        Assert.Equal(new Vector3(0, 0, 1), cage.transform.position);
+        Assert.True(cage.CompareTag("ElevatorDoor"));
+
+        Tap("e");
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 0), player.transform.position); // the shut door blocks
+        Tap("f");
+        Assert.True(control.doorOpen);
+        Tap("w");
+        Tap("e");
+        Tap("f"); // the switch in the cage
+        Assert.True(control.liftIsMoving);
+        StandIn.Run(1.5f);
+
+        Assert.Equal(new Vector3(0, 3, 1), cage.transform.position);
+        Assert.Equal(3.5f, player.transform.position.y, 2);
+        Assert.Same(StateManager.manager.transform, player.transform.parent);
+        Assert.True(control.doorOpen);
+        Tap("q");
+        Tap("w");
+        Assert.Equal(2f, player.transform.position.z);
+    }
+
+    [Fact]
+    public void TheLiftWithAnOverrideZoneLeavesOnItsOwnWithThePassengerAndOpensUpstairs()
+    {
+        Floor(0, 0);
+        Floor(2, 2, 4f);
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+        var lift = new GameObject("Lift");
+        lift.tag = "ElevatorDoor";
+        lift.transform.position = new Vector3(0, 0, 1);
+        var cage = Child("PR_Birdcage_Elevator", lift, Vector3.zero);
+        Box("LiftFloor", new Vector3(0, -0.05f, 1), new Vector3(1, 0.1f, 1), "Ground").transform.SetParent(cage.transform);
+        GameObject door = Box("Birdcage_Elevator", new Vector3(0, 0.5f, 1.45f), new Vector3(1, 1, 0.1f), "Wall");
+        door.AddComponent<Animator>();
+        door.transform.SetParent(cage.transform);
+        var control = lift.AddComponent<Elevator_Control>();
+        control.liftDestination = new Vector3(0, 4, 0);
+        control.liftTime = 3f;
+        // Small, so that the player is well into the cage when it leaves.
+        Zone<MessageCollision_Elevator_Override>(cage, new Vector3(0, 0.5f, 1.2f)).transform.localScale = Vector3.one / 8;
+        StandIn.Step();
+
+        Tap("w");
+        StandIn.Run(3f);
+
+        Assert.Equal(new Vector3(0, 4, 1), cage.transform.position);
+        Assert.Equal(4.5f, player.transform.position.y, 1);
+        Assert.True(door.GetComponent<Animator>().GetBool("DoorOpen"));
+        Assert.False(door.GetComponent<Collider>().enabled);
+        Tap("w");
+        Assert.Equal(2f, player.transform.position.z);
+    }
+}
