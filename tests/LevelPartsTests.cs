@@ -119,4 +119,39 @@ public class LevelPartsTests : WorldTest
         Tap("w");
         Assert.Equal(2f, player.transform.position.z);
     }
+
+    [Fact]
+    public void TheDepletorTakesTenAtEachEntryAndTheToiletThirtyOncePerVisit()
+    {
+        Floor(0, 2);
+        StartAt(new Vector3(0, 0.5f, 0));
+        Box("HealthDepletor", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<HealthDepletor>();
+        Box("Toilet", new Vector3(0, 0.5f, 2), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<Toilet_Manager>();
+
+        Tap("w");
+        Assert.Equal(90, HealthManager.instance.playerHealth);
+        Tap("w");
+        StandIn.Run(1f);
+        Assert.Equal(60, HealthManager.instance.playerHealth);
+        Tap("s");
+        Tap("w");
+        Assert.Equal(20, HealthManager.instance.playerHealth);
+    }
+
+    [Fact]
+    public void TheDeathlyBoxKillsThePlayerAndF1OnTheLostSceneGoesBackToTheSetUp()
+    {
+        Game.current = new Game();
+        Floor(0, 1);
+        StartAt(new Vector3(0, 0.5f, 0));
+        Box("Deathly_TriggerBox", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<Deathly_TriggerBox>();
+
+        Tap("w");
+        Assert.Equal(0, HealthManager.instance.playerHealth);
+        StandIn.Run(2f);
+        Assert.Equal("LostScene_1", SceneManager.GetActiveScene().name);
+
+        Tap("F1");
+        Assert.Equal("Level_Select", SceneManager.GetActiveScene().name);
+    }
 }
