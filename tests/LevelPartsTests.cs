@@ -154,4 +154,41 @@ public class LevelPartsTests : WorldTest
         Tap("F1");
         Assert.Equal("Level_Select", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void OpeningOlisCageUnlocksOliWhomTheElfShowsAndTheNextLevelRestoresTheSavedUnlock()
+    {
+        Game.current = new Game();
+        Floor(0, 1);
+        StartAt(new Vector3(0, 0.5f, 0));
+        StateManager.manager.HideOli(); // as the level state does while Oli is locked
+        GameObject cage = Box("OliCage", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), "OliCage");
+        cage.AddComponent<Animator>();
+        OliCageControl control = cage.AddComponent<OliCageControl>();
+        control.Cutscene_Oli = new GameObject("Cutscene_Oli", typeof(Animator));
+        control.Cutscene_Oli_Animator = control.Cutscene_Oli.GetComponent<Animator>();
+        ActionDetector.instance.SendMessage("Show_Elf_Actor");
+        StandIn.Step();
+        GameObject elfsOli = ActionDetector.instance.elfActorGO.GetComponent<Elf_Behaviour>()._oli;
+        Assert.False(elfsOli.activeSelf);
+        Assert.False(ActionDetector.instance.magicArmsRef.activeSelf);
+
+        Tap("f");
+        Assert.True(ActionDetector.instance.oliUnlocked);
+        Assert.True(ActionDetector.instance.magicArmsRef.activeSelf);
+        Assert.True(elfsOli.activeSelf);
+        Assert.True(control.Cutscene_Oli_Animator.GetBool("isJumping"));
+        Assert.False(CharController.instance.keysEnabled);
+        StandIn.Run(4f);
+        Assert.False(control.Cutscene_Oli.activeSelf);
+        Assert.True(CharController.instance.keysEnabled);
+
+        SaveLoad.Load();
+        Assert.Equal("1", SaveLoad.savedGames[SaveLoad.savedGames.Count - 1].Level.oliUnlocked);
+        StateManager.manager.LoadLevel(2);
+        StandIn.Run(5f);
+        Assert.Equal("TheKeep_1", SceneManager.GetActiveScene().name);
+        Assert.True(ActionDetector.instance.oliUnlocked);
+        Assert.True(ActionDetector.instance.magicArmsRef.activeSelf);
+    }
 }
