@@ -191,4 +191,40 @@ public class LevelPartsTests : WorldTest
         Assert.True(ActionDetector.instance.oliUnlocked);
         Assert.True(ActionDetector.instance.magicArmsRef.activeSelf);
     }
+
+    [Fact]
+    public void TheBaileysCutscenePlaysWhenThePlayerWalksInThenGivesTheViewBackAndOpensTheWall()
+    {
+        Floor(0, 2);
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+        GameObject wall = Box("WallBlocker", new Vector3(0, 0.5f, 2), Vector3.one, "Wall");
+        GameObject room = Box("TheBailey_1_RoomManager", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true);
+        room.AddComponent<AudioSource>();
+        var manager = room.AddComponent<TheBailey_1_RoomManager>();
+        manager.wallBlocker = wall;
+        manager.dustParticles = new GameObject("Dust").AddComponent<ParticleSystem>();
+        manager.cutsceneRig = new GameObject("CutsceneRig");
+        manager.cutsceneActor = new GameObject("CutsceneActor");
+        manager.cutsceneAudioClip = Clip("cutscene");
+        manager.hagLaughingClip = Clip("laugh");
+        CanvasGroup hud = UIButtonListeners.instance.CanvasRef.GetComponent<CanvasGroup>();
+        StandIn.Step();
+        Assert.False(manager.cutsceneRig.activeSelf);
+
+        Tap("w");
+        Assert.Equal(0f, hud.alpha);
+        Assert.False(ActionDetector.instance.Camera_PlayerView.activeSelf);
+        Assert.True(ActionDetector.instance.elfActorGO.activeSelf);
+        Assert.True(manager.cutsceneRig.activeSelf && manager.cutsceneActor.activeSelf);
+        Assert.True(manager.cutsceneAudioSource.isPlaying && manager.dustParticles.isPlaying);
+        Assert.False(CharController.instance.keysEnabled);
+
+        StandIn.Run(7f);
+        Assert.Equal(1f, hud.alpha);
+        Assert.True(ActionDetector.instance.Camera_PlayerView.activeSelf);
+        Assert.False(ActionDetector.instance.elfActorGO.activeSelf);
+        Assert.False(manager.cutsceneRig.activeSelf || manager.cutsceneActor.activeSelf || manager.dustParticles.isPlaying);
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 2), player.transform.position);
+    }
 }
