@@ -13,12 +13,12 @@ public class FadeTransition_Overlay : MonoBehaviour
 
     void Update()
     {
-        // Starts StateManager's coroutine by name, once. It runs on the GameManager, so it does
+        // Starts the HUD's overlay fade by name, once. It runs on the GameManager, so it does
         // not stop with this object.
         if (DoOnce == true)
         {
             DoOnce = false;
-            GameManagerRef.GetComponent<StateManager>().StartCoroutine("FadeImageOverlay", true);
+            GameManagerRef.GetComponentInChildren<UIButtonListeners>().StartCoroutine("FadeImageOverlayDeathRoutine");
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Code.States;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The level's props (lifts, traps, Oli's cage, cutscenes, effects) laid out as a level holds them, worked
@@ -226,5 +227,67 @@ public class LevelPartsTests : WorldTest
         Assert.False(manager.cutsceneRig.activeSelf || manager.cutsceneActor.activeSelf || manager.dustParticles.isPlaying);
         Tap("w");
         Assert.Equal(new Vector3(0, 0.5f, 2), player.transform.position);
+    }
+
+    [Fact]
+    public void TheFadesLightsAudioAndSettingsDoWhatTheirCodeSays()
+    {
+        Floor(0, 1);
+        StartAt(new Vector3(0, 0.5f, 0));
+        var door = new GameObject("Door", typeof(Animator), typeof(FadeAlphaScript));
+        Material brace = Child("Dungeonwall_Arch2DoorBrace", door, Vector3.zero, typeof(MeshRenderer)).GetComponent<Renderer>().material;
+        Text title = new GameObject("Title", typeof(Text), typeof(Fade_Text)).GetComponent<Text>();
+        UIButtonListeners.instance.FadeToBlack();
+        new GameObject("FadeCanvas", typeof(FadeCanvas), typeof(FadeTransition_Overlay));
+        Image overlay = UIButtonListeners.instance.Overlay_ImageRef.GetComponent<Image>();
+        var flash = new GameObject("Flash", typeof(Light), typeof(Animation)).AddComponent<LightFlash_Manager>();
+        flash.Light = flash.GetComponent<Light>();
+        var sun = new GameObject("Sun").AddComponent<SetSunLight>();
+        sun.transform.rotation = Quaternion.Euler(30, 0, 0);
+        sun.water = new GameObject("Water").AddComponent<MeshRenderer>();
+        sun.stars = new GameObject("Stars").transform;
+        var music = new GameObject("Music").AddComponent<PlayMusic>();
+        music.music = Clip("music");
+        music.delay = 0.5f;
+        music.loop = true;
+        var animAudio = new GameObject("Anim").AddComponent<PlayAudioFromAnimEvent>();
+        animAudio.sound = Clip("anim");
+        var portcullis = new GameObject("Portcullis").AddComponent<PlayPortcullisAudioFromAnimEvent>();
+        (portcullis.portcullisSound, portcullis.ghostDoorSound) = (Clip("portcullis"), Clip("ghost"));
+        portcullis.portcullisSource = new GameObject("PortcullisSource").AddComponent<AudioSource>();
+        portcullis.ghostDoorSource = new GameObject("GhostDoorSource").AddComponent<AudioSource>();
+        GameObject steps = Box("Steps", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true);
+        var footsteps = steps.AddComponent<FootStepAudio_Controller>();
+        (footsteps.audioSource, footsteps.audioClip) = (steps.AddComponent<AudioSource>(), Clip("step"));
+        new GameObject("Settings", typeof(FPSDisplay)).AddComponent<TargetFrameRate>().target = 30;
+        StandIn.Step();
+
+        Assert.Equal(0f, title.color.a);
+        Assert.False(UIButtonListeners.instance.isFaded);
+        Assert.InRange(overlay.color.a, 0f, 0.1f);
+        Assert.True(flash.Light.intensity == 0f && flash.GetComponent<Animation>().isPlaying);
+        Assert.Equal(sun.transform.rotation, sun.stars.rotation);
+        Assert.Equal((0, 30), (QualitySettings.vSyncCount, Application.targetFrameRate));
+
+        door.GetComponent<Animator>().SetBool("Activated", true);
+        animAudio.SendMessage("PlayAudioFromAnimationEvent");
+        portcullis.SendMessage("PlayPortcullisSound");
+        portcullis.SendMessage("PlayGhostDoorSound");
+        Tap("w");
+        Assert.True(footsteps.audioSource.isPlaying && animAudio.GetComponent<AudioSource>().isPlaying);
+        Assert.True(portcullis.portcullisSource.isPlaying && portcullis.ghostDoorSource.isPlaying);
+        Assert.Equal(0.2f, portcullis.ghostDoorSource.volume);
+        Assert.True(music.GetComponent<AudioSource>().isPlaying);
+        Assert.True(brace.color.a < 0f);
+        Assert.True(overlay.color.a > 0.95f);
+        Assert.Equal(new Vector2(Time.time / 100, 0), sun.water.material.mainTextureOffset);
+
+        music.SendMessage("FadeOut");
+        UIButtonListeners.instance.levelFader.GetComponent<LevelFader>().FadeToLevel();
+        StandIn.Run(3.5f);
+        Assert.False(music.GetComponent<AudioSource>().isPlaying);
+        Assert.True(UIButtonListeners.instance.levelFader.GetComponent<Animator>().GetBool("FadeOut"));
+        Assert.True(title.color.a > 0f);
+        Assert.Contains("16.7 ms (60 fps)", GUI.labels);
     }
 }
