@@ -108,6 +108,9 @@ public class LevelPartsTests : WorldTest
         control.liftTime = 3f;
         // Small, so that the player is well into the cage when it leaves.
         Zone<MessageCollision_Elevator_Override>(cage, new Vector3(0, 0.5f, 1.2f)).transform.localScale = Vector3.one / 8;
+        var sparks = Zone<Elevator_Sparks_Control>(cage, new Vector3(0, 0.5f, 1));
+        sparks.gameObject.AddComponent<AudioSource>();
+        (sparks.sparkParticles, sparks.brokenClip) = (new GameObject("Sparks", typeof(ParticleSystem)), Clip("broken"));
         StandIn.Step();
 
         Tap("w");
@@ -117,6 +120,7 @@ public class LevelPartsTests : WorldTest
         Assert.Equal(4.5f, player.transform.position.y, 1);
         Assert.True(door.GetComponent<Animator>().GetBool("DoorOpen"));
         Assert.False(door.GetComponent<Collider>().enabled);
+        Assert.True(sparks.sparkParticleSystem.isPlaying && !sparks.GetComponent<Collider>().enabled);
         Tap("w");
         Assert.Equal(2f, player.transform.position.z);
     }
