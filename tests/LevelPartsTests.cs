@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using Assets.Code.States;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
