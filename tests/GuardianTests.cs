@@ -89,6 +89,21 @@ public class GuardianTests : WorldTest
     }
 
     [Fact]
+    public void WithThePlayerBesideItTurnsToFaceThemAndStrikes()
+    {
+        Floor(-1, 1, fromX: -1, toX: 1);
+        StatePatternGuardian guardian = Guardian(new Vector3(0, 0.5f, 0));
+        StartAt(new Vector3(1, 0.5f, 0));
+        Assert.Equal("Fight State", guardian.currentStateName);
+        Assert.False(guardian.playerInFront);
+
+        StandIn.Run(1f);
+
+        Assert.True(guardian.playerInFront && guardian.transform.eulerAngles.y > 45f);
+        Assert.Equal(90, HealthManager.instance.playerHealth);
+    }
+
+    [Fact]
     public void TooCloseItStepsBackThenFightsOn()
     {
         Floor(-1, 1);
