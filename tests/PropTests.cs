@@ -73,4 +73,67 @@ public class PropTests : WorldTest
         Tap("f");
         Assert.Equal(0, HealthManager.instance.manaHealth);
     }
+
+    [Fact]
+    public void TheKeyPickedUpOpensTheKeyDoorThatStayedShutWithoutIt()
+    {
+        Floor(0, 1, fromX: -1);
+        GameObject door = Box("KeyDoor", new Vector3(0, 0.5f, 1), Vector3.one, "KeyDoor");
+        door.AddComponent<Animator>();
+        DungeonDoor_Lock_Control lockControl = door.AddComponent<DungeonDoor_Lock_Control>();
+        lockControl.render = Part(door, "LockKey", door.transform.position, 0.2f).AddComponent<MeshRenderer>();
+        lockControl.SFX_Door_Source = door.AddComponent<AudioSource>();
+        lockControl.SFX_Key_Source = door.AddComponent<AudioSource>();
+        lockControl.SFX_DoorLockFail_Source = door.AddComponent<AudioSource>();
+        GameObject key = Box("Key", new Vector3(-1, 0.5f, 0), Vector3.one * 0.5f, trigger: true);
+        key.AddComponent<AudioSource>();
+        Key_Manager keyManager = key.AddComponent<Key_Manager>();
+        keyManager.keyRef = Part(key, "KeyMesh", key.transform.position, 0.2f, trigger: false);
+        keyManager.keyRef.AddComponent<MeshRenderer>();
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+
+        Tap("f");
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 0), player.transform.position);
+
+        Tap("a");
+        Assert.True(key == null);
+        Assert.True(UIButtonListeners.instance.keyImageRef.enabled);
+
+        Tap("d");
+        Tap("f");
+        StandIn.Run(1.5f);
+        Assert.True(door.GetComponent<Animator>().GetBool("Activated"));
+        Assert.False(UIButtonListeners.instance.keyImageRef.enabled);
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 1), player.transform.position);
+    }
+
+    [Fact]
+    public void ANoteSpawnsAheadWhereThePlayerStopsFadesInAndGoesWhenHeReachesIt()
+    {
+        Floor(-1, 1);
+        GameObject note = Prefab("Note", typeof(MeshRenderer), typeof(AudioSource), typeof(Greypoos_Note_Manager));
+        Greypoos_Note_Manager manager = note.GetComponent<Greypoos_Note_Manager>();
+        manager.sparkleParticles = Part(note, "Sparkles", Vector3.zero).AddComponent<ParticleSystem>().gameObject;
+        manager.ParticleSpawnPosition = manager.sparkleParticles;
+        manager.textMesh_Ref = Part(note, "Text", Vector3.zero).AddComponent<TMPro.TextMeshPro>();
+        Box("NoteStand", new Vector3(0, 0.5f, 1), Vector3.one * 0.5f, "Note", trigger: true);
+        Object_Spawner spawner = Box("NoteSpawner", new Vector3(0, 0.5f, 0), Vector3.one * 0.9f, trigger: true).AddComponent<Object_Spawner>();
+        spawner.spawnObject = note;
+        spawner.spawnPosition = new Vector3(0, 0.5f, 1);
+        StartAt(new Vector3(0, 0.5f, -1));
+
+        Tap("w");
+        StandIn.Run(1.5f);
+        GameObject spawned = GameObject.Find("Note(Clone)");
+        Assert.Equal(new Vector3(0, 0.5f, 1), spawned.transform.position);
+        Assert.Equal(1f, spawned.GetComponent<Renderer>().material.color.a);
+        Assert.Equal(1f, spawned.GetComponentInChildren<TMPro.TextMeshPro>().color.a);
+
+        Tap("w");
+        Assert.Equal(0f, spawned.GetComponent<Renderer>().material.color.a);
+        StandIn.Run(1f);
+        Assert.True(spawned == null);
+    }
 }
