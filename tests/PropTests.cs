@@ -136,4 +136,84 @@ public class PropTests : WorldTest
         StandIn.Run(1f);
         Assert.True(spawned == null);
     }
+
+    [Fact]
+    public void ThePadDoorOpensToTheActionFromEitherPadOrForAMonsterAndClosesBehind()
+    {
+        Floor(0, 2);
+        GameObject door = Box("Door", new Vector3(0, 0.5f, 1), Vector3.one, "Door");
+        door.AddComponent<Animator>();
+        DoorControl control = door.AddComponent<DoorControl>();
+        foreach (var (name, z) in new[] { ("PressurePadOuter", 0f), ("PressurePadInner", 2f) })
+        {
+            GameObject pad = Part(door, name, new Vector3(0, 0.5f, z));
+            pad.AddComponent<MessageCollision>();
+            pad.AddComponent<PressurePad>();
+        }
+        Part(door, "MonsterPad", new Vector3(1, 0.5f, 1)).AddComponent<MonsterPressurePad>();
+        GameObject monster = Box("Monster", new Vector3(5, 0.5f, 5), Vector3.one * 0.5f, "Enemy");
+        monster.AddComponent<Rigidbody>().isKinematic = true;
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+
+        monster.transform.position = new Vector3(1, 0.5f, 1);
+        StandIn.Run(0.1f);
+        Assert.True(control.isOpen);
+        monster.transform.position = new Vector3(5, 0.5f, 5);
+        StandIn.Run(0.1f);
+        Assert.False(control.isOpen);
+
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 0), player.transform.position);
+        Tap("f");
+        Assert.False(door.GetComponent<Collider>().enabled);
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 1), player.transform.position);
+        Assert.True(door.GetComponent<Collider>().enabled);
+
+        Tap("w");
+        Tap("e");
+        Tap("e");
+        Tap("f");
+        Assert.True(control.isOpen);
+    }
+
+    [Fact]
+    public void TheSwitchRaisesThePortcullisAndTheLeverOpensThePrisonDoor()
+    {
+        Floor(0, 2, fromX: -1, toX: 1);
+        GameObject portcullis = Box("Portcullis", new Vector3(0, 0.5f, 1), Vector3.one, "Portcullis");
+        Part(portcullis, "PortCullis_Grill_Animate", portcullis.transform.position).AddComponent<Animator>();
+        GameObject wallSwitch = Part(portcullis, "Switch", new Vector3(1, 0.5f, 0), 0.5f, "Switch", trigger: false);
+        Part(wallSwitch, "Switch_Handle", wallSwitch.transform.position, 0.1f).AddComponent<Animator>();
+        Part(portcullis, "SwitchZone", new Vector3(0, 0.5f, 0)).AddComponent<MessageCollision_Switch>();
+        Portcullis_DoorControl gate = portcullis.AddComponent<Portcullis_DoorControl>();
+        gate.SFX_SWITCH_source = gate.SFX_PORTCULLIS_source = portcullis.AddComponent<AudioSource>();
+
+        var prison = new GameObject("PrisonDoors");
+        GameObject lever = Part(prison, "Lever", new Vector3(-1, 0.5f, 1), 0.5f, "Lever", trigger: false);
+        Part(lever, "P_Lever_switch", lever.transform.position, 0.1f).AddComponent<Animator>().gameObject.AddComponent<AudioSource>();
+        Part(prison, "LeverZone", new Vector3(0, 0.5f, 1)).AddComponent<MessageCollision_LeverSwitch>().PrisonDoors_Ref = prison;
+        GameObject cell = Part(prison, "CellDoor", new Vector3(0, 0.5f, 2), 1f, "Wall", trigger: false);
+        cell.AddComponent<Animator>();
+        prison.AddComponent<PrisonDoorControl>().objects.Add(cell);
+        GameObject entrance = Box("Entrance", new Vector3(0, 0.5f, 2), Vector3.one * 0.9f, trigger: true);
+        entrance.AddComponent<Animator>();
+        entrance.AddComponent<Portcullis_EntranceControl>();
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+
+        Tap("e");
+        Tap("f");
+        Assert.True(gate.doorOpen);
+        Tap("q");
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 1), player.transform.position);
+
+        Tap("q");
+        Tap("f");
+        Assert.True(cell.GetComponent<Animator>().GetBool("Activated"));
+        Tap("e");
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 2), player.transform.position);
+        Assert.True(entrance.GetComponent<Animator>().GetBool("Activated"));
+    }
 }
