@@ -216,4 +216,28 @@ public class PropTests : WorldTest
         Assert.Equal(new Vector3(0, 0.5f, 2), player.transform.position);
         Assert.True(entrance.GetComponent<Animator>().GetBool("Activated"));
     }
+
+    [Theory]
+    [InlineData(typeof(PortalDoorControl), "Level_Show_Map_Scene")]
+    [InlineData(typeof(LastPortalDoorControl), "TheKeep_1")]
+    public void ThePortalDoorSavesHealthAndManaAndLoadsTheNextLevel(System.Type doorType, string nextScene)
+    {
+        Game.current = new Game();
+        Floor(0, 1);
+        GameObject door = Box("PortalDoor", new Vector3(0, 0.5f, 1), Vector3.one * 0.9f, trigger: true);
+        door.AddComponent<AudioSource>();
+        door.AddComponent(doorType).GetType().GetField("nextLevelNumber").SetValue(door.GetComponent(doorType), 2);
+        StartAt(new Vector3(0, 0.5f, 0));
+        HealthManager.instance.playerHealth = 60;
+        HealthManager.instance.manaHealth = 40;
+
+        Tap("w");
+        Assert.False(ActionDetector.instance.keysEnabled);
+        StandIn.Run(1.5f);
+
+        Assert.Equal(nextScene, SceneManager.GetActiveScene().name);
+        SaveLoad.Load();
+        Game saved = SaveLoad.savedGames[SaveLoad.savedGames.Count - 1];
+        Assert.Equal(("60", "40", "40"), (saved.Level.playerHealth, saved.Level.manaHealth, saved.PlayerData.PlayerArray[0, 5]));
+    }
 }
