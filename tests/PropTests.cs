@@ -240,4 +240,51 @@ public class PropTests : WorldTest
         Game saved = SaveLoad.savedGames[SaveLoad.savedGames.Count - 1];
         Assert.Equal(("60", "40", "40"), (saved.Level.playerHealth, saved.Level.manaHealth, saved.PlayerData.PlayerArray[0, 5]));
     }
+
+    [Theory]
+    [InlineData(typeof(TeleportController), "TheKeep_1")]
+    [InlineData(typeof(TeleportController1), "TheKeep_2")]
+    [InlineData(typeof(TeleportController2), "TheDungeon_1")]
+    public void TheTeleportSwitchesToItsLevelState(System.Type teleportType, string scene)
+    {
+        Game.current = new Game();
+        Floor(0, 1);
+        Box("Teleport", new Vector3(0, 0.5f, 1), Vector3.one * 0.9f, trigger: true).AddComponent(teleportType);
+        StartAt(new Vector3(0, 0.5f, 0));
+
+        Tap("w");
+        StandIn.Run(2f);
+
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ThePaintingWatchesThePlayerAndTurnedBlocksItsTeleport()
+    {
+        Game.current = new Game();
+        Floor(0, 1, toX: 1);
+        GameObject painting = Box("Painting", new Vector3(0, 0.5f, 1), Vector3.one, "Painting");
+        painting.transform.rotation = Quaternion.Euler(0, 90, 0);
+        painting.AddComponent<BoxCollider>().size = Vector3.one * 3f;
+        painting.GetComponents<BoxCollider>()[1].isTrigger = true;
+        painting.AddComponent<Animator>();
+        painting.AddComponent<AudioSource>();
+        SpookyPainting_Control eyes = painting.AddComponent<SpookyPainting_Control>();
+        eyes.myLayerMask = ~0;
+        eyes.detectorObject1 = Part(painting, "Left", new Vector3(-1, 0.5f, 1), 0.1f);
+        eyes.detectorObject2 = Part(painting, "Right", new Vector3(1, 0.5f, 1), 0.1f);
+        eyes.detectorObject3 = Part(painting, "Front", painting.transform.position, 0.1f);
+        GameObject teleport = Box("Teleport", new Vector3(1, 0.5f, 0), Vector3.one * 0.9f, trigger: true);
+        teleport.AddComponent<TeleportController>();
+        painting.AddComponent<PaintingControl>().teleportObject = teleport;
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+
+        Assert.True(painting.GetComponent<Animator>().GetBool("EyesFront"));
+        Tap("f");
+        Assert.True(painting.GetComponent<Animator>().GetBool("isRotated"));
+        Tap("d");
+
+        Assert.Equal(new Vector3(1, 0.5f, 0), player.transform.position);
+        Assert.Equal("SceneMenu", SceneManager.GetActiveScene().name);
+    }
 }
