@@ -287,4 +287,21 @@ public class PropTests : WorldTest
         Assert.Equal(new Vector3(1, 0.5f, 0), player.transform.position);
         Assert.Equal("SceneMenu", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void TheShipCarriesThePlayerToTheEndCredits()
+    {
+        Game.current = new Game();
+        Floor(0, 1);
+        GameObject ship = Box("Ship", new Vector3(0, 0.5f, 1), Vector3.one, "Ship");
+        ship.AddComponent<ShipControl>();
+        Part(ship, "Gangway", new Vector3(0, 0.5f, 0)).AddComponent<MessageCollision_Ship>();
+        StartAt(new Vector3(0, 0.5f, 0));
+
+        Tap("f");
+        Assert.Equal(Color.black, UIButtonListeners.instance.Overlay_ImageRef.GetComponent<UnityEngine.UI.Image>().color);
+        StandIn.Run(1.5f);
+
+        Assert.Equal("End_Credits", SceneManager.GetActiveScene().name);
+    }
 }
