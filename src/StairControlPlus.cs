@@ -13,10 +13,9 @@ public class StairControlPlus : MonoBehaviour
 
     void Start()
     {
-        // Needs scene objects named "ActionDetector" and "Main Camera", the latter with a
-        // Rigidbody.
-        ActionRef = GameObject.Find("ActionDetector");
-        PlayerRef = GameObject.Find("Main Camera");
+        // The ActionDetector and the Rigidbody are both on the Player.
+        ActionRef = GameObject.FindWithTag("Player");
+        PlayerRef = GameObject.FindWithTag("Player");
         TopDestinationRef = transform.Find("TopDestination").gameObject;
     }
 

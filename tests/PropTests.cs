@@ -304,4 +304,46 @@ public class PropTests : WorldTest
 
         Assert.Equal("End_Credits", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void TheStairAheadTakesThePlayerUpAndTheStairBehindTakesHimDown()
+    {
+        Floor(0, 0);
+        Floor(2, 2, 1f);
+        GameObject stair = Box("Stair", new Vector3(0, 0, 1), new Vector3(1, 3.2f, 1), "Stair");
+        stair.transform.rotation = Quaternion.Euler(0, -90, 0);
+        stair.AddComponent<AudioSource>();
+        Part(stair, "TopDestination", new Vector3(0, 1.5f, 2), 0.4f).AddComponent<StaircaseDestinationControl>();
+        Part(stair, "BottomDestination", new Vector3(0, 0.5f, 0), 0.4f).AddComponent<StaircaseDestinationControl>();
+        stair.AddComponent<StairControl>().Layer = ~0;
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+
+        Tap("f");
+        StandIn.Run(1.5f);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(0, 1.5f, 2), player.transform.position), 3);
+
+        Tap("r");
+        StandIn.Run(1.5f);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(0, 0.5f, 0), player.transform.position), 3);
+    }
+
+    [Fact]
+    public void TheStairPlusHoldsThePlayerStillUntilItsResetEvent()
+    {
+        Floor(0, 0);
+        GameObject stair = Box("Stair", new Vector3(0, 0.5f, 1), Vector3.one, "Stair");
+        Part(stair, "TopDestination", new Vector3(0, 1.5f, 2), 0.4f);
+        Part(stair, "BottomDestination", new Vector3(0, 0.5f, 0), 0.4f).AddComponent<StaircaseDestinationControl>();
+        stair.AddComponent<StairControlPlus>().colliding = true;
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
+        player.GetComponent<Rigidbody>().isKinematic = false;
+
+        Tap("f");
+        Assert.True(player.GetComponent<Rigidbody>().isKinematic);
+        Assert.False(stair.GetComponent<Collider>().enabled);
+
+        stair.SendMessage("ResetPlayer");
+        Assert.False(player.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(stair.GetComponent<Collider>().enabled);
+    }
 }
