@@ -273,6 +273,8 @@ public class StateManager : MonoBehaviour
         if (manager.Player == null)
         {
             manager.Player = Instantiate(Resources.Load("Player", typeof(GameObject))) as GameObject;
+            // Named as the prefab, so that "GameManager/Player/..." finds it (GetCameraForLookAround).
+            manager.Player.name = "Player";
             manager.Player.transform.parent = this.gameObject.transform;
             manager.Player.transform.position = startPosition;
             manager.Player.transform.rotation = startRotation;

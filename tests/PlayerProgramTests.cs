@@ -124,7 +124,7 @@ public class PlayerProgramTests : WorldTest
         Do("key Escape");
         Assert.True(Find("Canvas/PausePanel").activeInHierarchy);
         Assert.Equal(0f, Time.timeScale);
-        Do("click PausePanel/ContinueButton", "send Player(Clone) DecrementHealthHeavy 30", "click MainGUI/PauseButton");
+        Do("click PausePanel/ContinueButton", "send Player DecrementHealthHeavy 30", "click MainGUI/PauseButton");
         Assert.True(Find("Canvas/PausePanel").activeInHierarchy);
         Assert.Equal(0f, Time.timeScale);
 
@@ -135,7 +135,7 @@ public class PlayerProgramTests : WorldTest
 
         Do("click ProfileButton1", "send MenuSetup CallStartGame", "click Level1", "click StartGameButton", "wait 0.5");
         Assert.Equal(70, Player.GetComponent<HealthManager>().playerHealth);
-        Do("send Player(Clone) DecrementHealthHeavy 20", "click MainGUI/PauseButton", "click PausePanel/QuitButton",
+        Do("send Player DecrementHealthHeavy 20", "click MainGUI/PauseButton", "click PausePanel/QuitButton",
            "click QuitWarning/QuitNoSaveButton", "wait 0.5");
         Assert.Equal("SceneMenu", Scene);
         Assert.Equal(1f, Time.timeScale);

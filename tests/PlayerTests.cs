@@ -98,4 +98,14 @@ public class PlayerTests : WorldTest
         Levels saved = SaveLoad.savedGames[SaveLoad.savedGames.Count - 1].Level;
         Assert.Equal(("PlayStateScene1", "1", "1"), (saved.name, saved.number, saved.highestLevelNumber));
     }
+
+    [Fact]
+    public void TheLookAroundCameraIsFoundUnderTheGameManagersPlayer()
+    {
+        StartAt(new Vector3(0, 0.5f, 0));
+        var finder = new GameObject("LookAround").AddComponent<GetCameraForLookAround>();
+        StandIn.Step();
+
+        Assert.Same(ActionDetector.instance.Camera_RotatingVersion.GetComponent<Camera>(), finder.RotatingCamera);
+    }
 }
