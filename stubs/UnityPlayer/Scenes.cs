@@ -222,8 +222,10 @@ public static class Scenes
 
         GameObject arms = Obj("MoonSword_Arms", player, typeof(Animator));
         arms.tag = "Moonsword";
-        // MoonSword_Control (and the bolt's PlayerMagicBoltManager) join when the monsters' classes they wait for are written.
-        Obj("MoonSword", arms, typeof(AudioSource));
+        MoonSword_Control sword = Obj("MoonSword", arms, typeof(AudioSource), typeof(MoonSword_Control)).GetComponent<MoonSword_Control>();
+        sword.SwordPoint = Obj("SwordPoint", sword.gameObject);
+        sword.SwordPoint.transform.localPosition = new Vector3(0f, 0f, 0.5f);
+        sword.xWeaponTrail = Obj("X-WeaponTrail", sword.gameObject, typeof(XftWeapon.XWeaponTrail));
         Obj("Magic_Arms", player);
 
         GameObject bolt = new GameObject("PR_PlayerMagicBolt");
@@ -231,7 +233,8 @@ public static class Scenes
         bolt.AddComponent<Rigidbody>().useGravity = false;
         SphereCollider boltCollider = bolt.AddComponent<SphereCollider>();
         boltCollider.radius = 0.2f;
-        boltCollider.isTrigger = true;
+        // Not a trigger: scenery and the demon door reach it by OnCollisionEnter, the monsters' trigger bodies by OnTriggerEnter.
+        bolt.AddComponent<PlayerMagicBoltManager>();
         StandIn.RegisterPrefab("PR_PlayerMagicBolt", bolt);
         Oli_Manager oli = Obj("CHAR_Oli", player, typeof(Oli_Manager)).GetComponent<Oli_Manager>();
         Obj("Oli_Mesh", oli.gameObject, typeof(SkinnedMeshRenderer));
