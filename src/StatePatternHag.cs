@@ -102,7 +102,7 @@ public class StatePatternHag : MonoBehaviour
         ParticleSystem system = Instantiate(Resources.Load("Deathsmoke", typeof(ParticleSystem))) as ParticleSystem;
         system.Play();
         system.transform.position = transform.position;
-        Destroy(system, system.main.duration + system.main.startLifetimeMultiplier);
+        Destroy(system.gameObject, system.main.duration + system.main.startLifetimeMultiplier);
         Destroy(gameObject);
     }
 
