@@ -8,7 +8,7 @@ public class GuardianTests : WorldTest
     public GuardianTests() { OpenFirstScene(); }
 
     /// <summary>A guardian with the children StatePatternGuardian, WeaponManager and its other scripts find, patrolling the points given.</summary>
-    static StatePatternGuardian Guardian(Vector3 position, params Vector3[] patrolPoints)
+    internal static StatePatternGuardian Guardian(Vector3 position, params Vector3[] patrolPoints)
     {
         var go = new GameObject("Guardian");
         go.SetActive(false);

@@ -69,24 +69,6 @@ public class HagTests : WorldTest
         Assert.True(hag.animator.GetBool("isFiringMagic"));
     }
 
-    /// <summary>A guardian as the level holds one: a trigger body tagged Enemy, patrolling where it stands.</summary>
-    static StatePatternGuardian Guardian(Vector3 position)
-    {
-        GameObject go = Box("Guardian", position, new Vector3(0.5f, 1f, 0.5f), "Enemy", trigger: true);
-        go.SetActive(false);
-        go.AddComponent<Animator>();
-        go.AddComponent<AudioSource>();
-        go.AddComponent<Pathfinding.Seeker>();
-        new GameObject("Pointing Cube", typeof(AngleRadar)).transform.SetParent(go.transform, false);
-        StatePatternGuardian guardian = go.AddComponent<StatePatternGuardian>();
-        guardian.guardianMeshRenderer = go.AddComponent<SkinnedMeshRenderer>();
-        guardian.meshRendererFlag = new GameObject("Flag", typeof(MeshRenderer)).GetComponent<MeshRenderer>();
-        guardian.eyes = go.transform;
-        guardian.patrolPointArray = new[] { position };
-        go.SetActive(true);
-        return guardian;
-    }
-
     [Fact]
     public void TheSwordAheadAndTheBoltThroughOliLowerTheHagsHealth()
     {
@@ -110,16 +92,16 @@ public class HagTests : WorldTest
     {
         Floor(0, 2);
         StartAt(new Vector3(0, 0.5f, 0));
-        StatePatternGuardian guardian = Guardian(new Vector3(0, 0.5f, 1));
+        StatePatternGuardian guardian = GuardianTests.Guardian(new Vector3(0, 0.5f, 1));
         StateManager.manager.AddOli();
         StandIn.Run(0.1f);
 
         UIButtonListeners.instance.Action();
         StandIn.Run(0.5f);
-        Assert.True(guardian.isTakingDamage);
+        Assert.Equal(10f, guardian.monsterHealth);
 
         Tap("space");
-        Assert.Equal(-30f, guardian.monsterHealth);
+        Assert.Equal(-40f, guardian.monsterHealth);
     }
 
     [Fact]
