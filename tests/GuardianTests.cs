@@ -40,14 +40,6 @@ public class GuardianTests : WorldTest
         return guardian;
     }
 
-    static GameObject Child(string name, GameObject parent, Vector3 localPosition)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
     [Fact]
     public void ItPatrolsBetweenItsPoints()
     {

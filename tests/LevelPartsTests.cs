@@ -9,19 +9,9 @@ public class LevelPartsTests : WorldTest
 {
     public LevelPartsTests() { OpenFirstScene(); }
 
-    static GameObject Child(string name, GameObject parent, Vector3 localPosition, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        go.transform.localPosition = localPosition;
-        return go;
-    }
-
     static T Zone<T>(GameObject parent, Vector3 position) where T : Component
     {
-        GameObject zone = Box(typeof(T).Name, position, new Vector3(0.8f, 0.8f, 0.8f), trigger: true);
-        zone.transform.SetParent(parent.transform);
-        return zone.AddComponent<T>();
+        return Part(parent, typeof(T).Name, position, 0.8f).AddComponent<T>();
     }
 
     static AudioClip Clip(string name) { return AudioClip.Create(name, 44100, 1, 44100, false); }

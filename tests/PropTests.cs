@@ -7,14 +7,6 @@ public class PropTests : WorldTest
 {
     public PropTests() { OpenFirstScene(); }
 
-    /// <summary>A box under parent (its trigger zone, pad or moving part), at a world position.</summary>
-    static GameObject Part(GameObject parent, string name, Vector3 position, float size = 0.9f, string tag = "Untagged", bool trigger = true)
-    {
-        GameObject part = Box(name, position, Vector3.one * size, tag, trigger);
-        part.transform.SetParent(parent.transform);
-        return part;
-    }
-
     /// <summary>An asset under a Resources path, built inactive as a prefab is.</summary>
     static GameObject Prefab(string path, params System.Type[] components)
     {

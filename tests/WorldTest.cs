@@ -67,4 +67,21 @@ public abstract class WorldTest : IDisposable
         box.isTrigger = trigger;
         return go;
     }
+
+    /// <summary>A box under parent (its trigger zone, pad or moving part), at a world position.</summary>
+    protected static GameObject Part(GameObject parent, string name, Vector3 position, float size = 0.9f, string tag = "Untagged", bool trigger = true)
+    {
+        GameObject part = Box(name, position, Vector3.one * size, tag, trigger);
+        part.transform.SetParent(parent.transform);
+        return part;
+    }
+
+    /// <summary>An object under parent at a local position, with the components given.</summary>
+    protected static GameObject Child(string name, GameObject parent, Vector3 localPosition, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
 }
