@@ -19,7 +19,14 @@ public class AudioManager : MonoBehaviour
     {
         // Last Awake wins, like CharController, which plays these sounds.
         instance = this;
+        LoadSounds();
+    }
 
+    /// <summary>
+    /// One AudioSource per named sound, shared with HagsAudioManager.
+    /// </summary>
+    protected void LoadSounds()
+    {
         sources = new Dictionary<string, AudioSource>();
         foreach (Sound sound in sounds)
         {
@@ -36,7 +43,7 @@ public class AudioManager : MonoBehaviour
         AudioSource source;
         if (!sources.TryGetValue(name, out source))
         {
-            Debug.Log("AudioManager: no sound named " + name);
+            Debug.Log(GetType().Name + ": no sound named " + name);
             return;
         }
         source.Play();
