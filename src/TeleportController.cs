@@ -25,6 +25,7 @@ public class TeleportController : MonoBehaviour
     /// </summary>
     void OnTriggerStay()
     {
+        if (CharController.instance.movingForward) return;
         managerRef.SwitchState(new PlayStateScene2(managerRef));
     }
 }

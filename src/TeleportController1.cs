@@ -24,6 +24,7 @@ public class TeleportController1 : MonoBehaviour
     /// </summary>
     void OnTriggerStay()
     {
+        if (CharController.instance.movingForward) return;
         manager.SwitchState(new PlayStateScene3(manager));
     }
 }

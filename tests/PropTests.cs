@@ -242,12 +242,19 @@ public class PropTests : WorldTest
         Game.current = new Game();
         Floor(0, 1);
         Box("Teleport", new Vector3(0, 0.5f, 1), Vector3.one * 0.9f, trigger: true).AddComponent(teleportType);
-        StartAt(new Vector3(0, 0.5f, 0));
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
 
-        Tap("w");
+        StandIn.Press(KeyCode.W);
+        StandIn.Step();
+        StandIn.Release(KeyCode.W);
+        for (int frame = 0; frame < 300 && SceneManager.GetActiveScene().name != scene; frame++) StandIn.Step();
+        // The new level's floor under its start.
+        Vector3 start = StateManager.manager.startPosition;
+        Floor((int)start.z, (int)start.z, start.y - 0.5f);
         StandIn.Run(2f);
 
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.Equal(start, player.transform.position);
     }
 
     [Fact]
