@@ -13,6 +13,7 @@ public class GuardianTests : WorldTest
         var go = new GameObject("Guardian");
         go.SetActive(false);
         go.tag = "Enemy";
+        go.layer = Scenes.MonsterLayer;
         go.transform.position = position;
         go.AddComponent<Animator>();
         go.AddComponent<AudioSource>();
@@ -144,12 +145,13 @@ public class GuardianTests : WorldTest
     }
 
     [Fact]
-    public void SwordBlowsLowerItsHealthAndAtZeroItDiesAndLeavesItsKey()
+    public void SwordBlowsLowerItsHealthAndAtZeroItDiesAndLeavesItsKeyOnATileThePlayerCanStepOnto()
     {
         Floor(0, 1);
-        StatePatternGuardian guardian = Guardian(new Vector3(0, 0.5f, 0));
+        Box("Wall", new Vector3(0, 0.5f, 2), Vector3.one);
+        StatePatternGuardian guardian = Guardian(new Vector3(0, 0.5f, 1));
         guardian.gameObject.AddComponent<Key_Holder_Manager>();
-        StartAt(new Vector3(0, 0.5f, 1));
+        GameObject player = StartAt(new Vector3(0, 0.5f, 0));
 
         // What MoonSword_Control does when its swing meets the guardian.
         guardian.isTakingDamage = true;
@@ -162,6 +164,10 @@ public class GuardianTests : WorldTest
 
         Assert.True(guardian == null);
         Assert.NotNull(GameObject.Find("PR_Key_Gold(Clone)"));
+        Tap("w");
+        Assert.Equal(new Vector3(0, 0.5f, 1), player.transform.position);
+        Assert.Null(GameObject.Find("PR_Key_Gold(Clone)"));
+        Assert.True(UIButtonListeners.instance.keyImageRef.enabled);
     }
 
     [Fact]

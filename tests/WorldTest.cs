@@ -61,6 +61,7 @@ public abstract class WorldTest : IDisposable
     {
         var go = new GameObject(name);
         go.tag = tag;
+        if (tag == "Enemy") go.layer = Scenes.MonsterLayer;
         go.transform.position = position;
         var box = go.AddComponent<BoxCollider>();
         box.size = size;

@@ -13,13 +13,16 @@ public static class Scenes
 {
     static readonly System.Collections.Generic.List<GameObject> roots = new System.Collections.Generic.List<GameObject>();
     static GameObject playerPrefab;
+    /// <summary>The monsters' layer: the only one in the player's monsterLayerMask, so his monster rays pass walls.</summary>
+    public const int MonsterLayer = 9;
 
-    /// <summary>Builds each scene as SceneManager loads it, and registers the Player prefab (Resources "Player").</summary>
+    /// <summary>Builds each scene as SceneManager loads it, and registers the Player and key prefabs (Resources "Player", "PR_Key_Gold").</summary>
     public static void Install()
     {
         StandIn.SceneBuilder = Build;
         playerPrefab = Player();
         StandIn.RegisterPrefab("Player", playerPrefab);
+        StandIn.RegisterPrefab("PR_Key_Gold", Key());
     }
 
     /// <summary>Builds the scene's objects inactive, then opens them all (Awake, OnEnable), as a scene load does.</summary>
@@ -209,7 +212,7 @@ public static class Scenes
         body.useGravity = false;
         CharController controller = player.AddComponent<CharController>();
         controller.layerMask = ~0;
-        controller.monsterLayerMask = ~0;
+        controller.monsterLayerMask = 1 << MonsterLayer;
         player.AddComponent<ActionDetector>();
         player.AddComponent<HealthManager>();
         player.AddComponent<AudioManager>().sounds = new[] { "footFall", "landingDoof", "painSound", "painSound2", "kneeCrunch" }
@@ -249,6 +252,17 @@ public static class Scenes
         behaviour._oliPolyMesh = Obj("Oli_PolyMesh", behaviour._oli, typeof(SkinnedMeshRenderer));
         behaviour._sword = Obj("Moonsword Elf", elf, typeof(MeshRenderer));
         return player;
+    }
+
+    /// <summary>The key a guardian drops (Resources "PR_Key_Gold"): the player picks it up by walking into it.</summary>
+    static GameObject Key()
+    {
+        var key = new GameObject("PR_Key_Gold");
+        key.SetActive(false);
+        key.AddComponent<BoxCollider>().isTrigger = true;
+        key.AddComponent<AudioSource>();
+        key.AddComponent<Key_Manager>().keyRef = Obj("Key_Gold", key, typeof(MeshRenderer));
+        return key;
     }
 
     // ____ building blocks ____
