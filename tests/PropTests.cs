@@ -244,9 +244,7 @@ public class PropTests : WorldTest
         Box("Teleport", new Vector3(0, 0.5f, 1), Vector3.one * 0.9f, trigger: true).AddComponent(teleportType);
         GameObject player = StartAt(new Vector3(0, 0.5f, 0));
 
-        StandIn.Press(KeyCode.W);
-        StandIn.Step();
-        StandIn.Release(KeyCode.W);
+        Tap("w", 0f);
         for (int frame = 0; frame < 300 && SceneManager.GetActiveScene().name != scene; frame++) StandIn.Step();
         // The new level's floor under its start.
         Vector3 start = StateManager.manager.startPosition;

@@ -48,13 +48,14 @@ public abstract class WorldTest : IDisposable
             for (int z = fromZ; z <= toZ; z++) Box("Floor", new Vector3(x, y - 0.05f, z), new Vector3(1, 0.1f, 1), "Ground");
     }
 
-    protected static void Tap(string key)
+    /// <summary>Presses key for one frame, then runs thenRun seconds.</summary>
+    protected static void Tap(string key, float thenRun = 1f)
     {
         KeyCode code = StandIn.KeyFromName(key);
         StandIn.Press(code);
         StandIn.Step();
         StandIn.Release(code);
-        StandIn.Run(1f);
+        StandIn.Run(thenRun);
     }
 
     protected static GameObject Box(string name, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = false)
