@@ -15,9 +15,9 @@ public class LevelSelect_Manager : MonoBehaviour
     public string levelNameTitle;
     /// <summary>
     /// Level buttons are looked up by level number minus one, so this must hold a button for every
-    /// level that can be chosen; positions 25 and the end credits (26) go past 24 entries.
+    /// level that can be chosen: positions 1 to 25 and the end credits (26).
     /// </summary>
-    public LevelButtonGroup [] LevelGroup = new LevelButtonGroup[24];
+    public LevelButtonGroup [] LevelGroup = new LevelButtonGroup[26];
     public LevelSpriteGroup [] SpriteGroup = new LevelSpriteGroup[24];
     public int highestLevelNumberAsInt;
     private string currentFancyLevelName;
@@ -234,6 +234,8 @@ public class LevelSelect_Manager : MonoBehaviour
             levelNameTitle = "The Throne Room";
                    positionNumber = 25;
         }
+
+        if (GameNameRef == "PlayStateScene26") { positionNumber = 26; }
 
 
 

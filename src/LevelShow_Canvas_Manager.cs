@@ -12,7 +12,7 @@ public class LevelShow_Canvas_Manager : MonoBehaviour
 {
     public GameObject Elf_IconRef;
     public RectTransform Elf_IconRect;
-    public LevelButtonGroup[] LevelGroup = new LevelButtonGroup[24];
+    public LevelButtonGroup[] LevelGroup = new LevelButtonGroup[26];
 
     public AudioSource audioSource;
     public AudioClip audioWalkClip;
@@ -119,6 +119,7 @@ public class LevelShow_Canvas_Manager : MonoBehaviour
             elapsedTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
+        objectToMove.anchoredPosition = end;
         // On arrival the current level's button is revealed, along with the arrival sound and icon
         // animation.
         LevelGroup[positionNumber].LevelButton.SetActive(true);

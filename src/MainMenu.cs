@@ -522,8 +522,7 @@ public class MainMenu : MonoBehaviour
     {
         deleteProfileButtonRef.gameObject.SetActive(false);
         profileNumber = 2;
-        // Writes Game.current.Level.name, while the other fields go to manager.gameRef.Level.
-        Game.current.Level.name = Game.current.PlayerData.PlayerArray[2, 1];
+        manager.gameRef.Level.name = Game.current.PlayerData.PlayerArray[2, 1];
         manager.gameRef.Level.highestLevelNumber = Game.current.PlayerData.PlayerArray[2, 2];
         manager.gameRef.Level.oliUnlocked = Game.current.PlayerData.PlayerArray[2, 3];
         manager.gameRef.Level.playerHealth = Game.current.PlayerData.PlayerArray[2, 4];

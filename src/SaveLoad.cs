@@ -42,11 +42,11 @@ public static class SaveLoad
             // The binder limits which types the file may create during deserialisation.
             bf.Binder = new SaveGameBinder();
 
-            FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open);
-
-            // deserialize the saved games
-            SaveLoad.savedGames = (List<Game>)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/savedGames.gd", FileMode.Open))
+            {
+                // deserialize the saved games
+                SaveLoad.savedGames = (List<Game>)bf.Deserialize(file);
+            }
 
         }
 

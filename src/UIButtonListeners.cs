@@ -166,15 +166,16 @@ public class UIButtonListeners : MonoBehaviour {
     }
 
     /// <summary>
-    /// Acts on whichever image OverlayDamageImage refers to when the wait ends. Alpha goes back to
+    /// Acts on the image OverlayDamageImage refers to when it is started. Alpha goes back to
     /// 1 so the next enable starts opaque. WaitForSeconds uses scaled time, so it does not finish
     /// while paused.
     /// </summary>
     public IEnumerator ResetOverlay(float seconds) {
 
+        Image overlay = OverlayDamageImage;
         yield return new WaitForSeconds(seconds);
-        OverlayDamageImage.GetComponent<CanvasRenderer>().SetAlpha(1f);
-        OverlayDamageImage.enabled = false;
+        overlay.GetComponent<CanvasRenderer>().SetAlpha(1f);
+        overlay.enabled = false;
 
     }
 
@@ -341,6 +342,8 @@ public class UIButtonListeners : MonoBehaviour {
 
             isPaused = false; // switch it back - allow it to be paused by keyboard
             PauseGame(false);
+            QuitWarnPanel.SetActive(false);
+            isWarned = false;
                 
         }
         else {
@@ -369,7 +372,7 @@ public class UIButtonListeners : MonoBehaviour {
     }
 
     /// <summary>
-    /// Opens the warning only once, until QuitGame or ContinueGame clears isWarned.
+    /// Opens the warning only once, until QuitGame, ContinueGame or a resume clears isWarned.
     /// </summary>
     public void QuitWarning() { // set to isWarned = true
         if (isWarned == false) {

@@ -79,5 +79,6 @@ public class LanguageTests : WorldTest
 
         Assert.Equal("123 םולש", RTLFixer.Fix("שלום 123"));
         Assert.Equal("Hello world 123", RTLFixer.Fix("Hello world 123"));
+        Assert.Equal("Hello  world ", RTLFixer.Fix("Hello  world", false));
     }
 }

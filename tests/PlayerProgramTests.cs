@@ -127,8 +127,10 @@ public class PlayerProgramTests : WorldTest
         Do("click PausePanel/ContinueButton", "send Player DecrementHealthHeavy 30", "click MainGUI/PauseButton");
         Assert.True(Find("Canvas/PausePanel").activeInHierarchy);
         Assert.Equal(0f, Time.timeScale);
+        Do("click PausePanel/QuitButton", "key Escape");
+        Assert.False(Find("Canvas/QuitWarning").activeInHierarchy);
 
-        Do("click PausePanel/QuitButton", "click QuitWarning/QuitSaveButton", "wait 1.5");
+        Do("key Escape", "click PausePanel/QuitButton", "click QuitWarning/QuitSaveButton", "wait 1.5");
         Assert.Equal("SceneMenu", Scene);
         Assert.Null(Player);
         Assert.Equal(new[] { "70", "100" }, SavedSlot(0).Skip(4));
@@ -159,6 +161,27 @@ public class PlayerProgramTests : WorldTest
         Assert.Equal("TheKeep_1", Scene);
         Assert.Equal("PlayStateScene2", PlayerProgram.State());
         Assert.Equal("PlayStateScene2", SavedSlot(0)[1]);
+    }
+
+    [Fact]
+    public void TheLastLevelsShowOnTheLevelMapAndTheLevelSelect()
+    {
+        StartLevel1();
+        Do("send GameManager LoadLevel 25", "wait 1", "send GameManager Store 26", "send GameManager LoadLevelShow", "wait 1.2");
+        Assert.True(Find("LevelShow_Canvas/Level26").activeInHierarchy);
+        Assert.Equal(((RectTransform)Find("LevelShow_Canvas/Level26").transform).anchoredPosition,
+                     ((RectTransform)Find("LevelShow_Canvas/Elf_Icon").transform).anchoredPosition);
+        Do("wait 1.5");
+        Assert.Equal("Escape_Hags_Castle", Scene);
+        Assert.Equal("26", SavedSlot(0)[2]);
+
+        Do("key Escape", "click PausePanel/QuitButton", "click QuitWarning/QuitSaveButton", "wait 1.5",
+           "click ProfileButton1", "send MenuSetup CallStartGame");
+        Assert.Equal("Level_Select", Scene);
+        Assert.Equal(((RectTransform)Find("LevelSelect_Canvas/Level26").transform).anchoredPosition,
+                     ((RectTransform)Find("LevelSelect_Canvas/Elf_Icon").transform).anchoredPosition);
+        Do("click StartGameButton", "wait 1");
+        Assert.Equal("PlayStateScene26", PlayerProgram.State());
     }
 
     [Fact]

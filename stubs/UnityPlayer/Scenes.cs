@@ -161,7 +161,8 @@ public static class Scenes
         for (int i = 0; i < select.LevelGroup.Length; i++)
         {
             string show = "ShowLevel" + (i + 1);
-            select.LevelGroup[i] = new LevelButtonGroup { LevelButton = LevelButton(i, canvas, () => select.SendMessage(show)) };
+            UnityAction onClick = i < 25 ? () => select.SendMessage(show) : select.PlayEndCredits;
+            select.LevelGroup[i] = new LevelButtonGroup { LevelButton = LevelButton(i, canvas, onClick) };
         }
         select.StartGameButton = Button("StartGameButton", canvas, "Start", select.ButtonStartGame).gameObject;
         Button("ReturnButton", canvas, "Main menu", select.ReturnToMainMenu);

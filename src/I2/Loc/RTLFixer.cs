@@ -34,7 +34,7 @@ namespace I2.Loc
 			{
 				// A word whose middle character is a cased letter is kept as written; runs of
 				// other words gather in tmp and are fixed together.
-				if (char.IsLower(word.ToLower()[word.Length/2]))
+				if (word.Length > 0 && char.IsLower(word.ToLower()[word.Length/2]))
 				{
 					NewStr += Fix(tmp) + word + " ";
 					tmp = string.Empty;

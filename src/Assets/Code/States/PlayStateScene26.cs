@@ -39,11 +39,13 @@ namespace Assets.Code.States
 
             manager.gameRef.Level.name = "PlayStateScene26";
             manager.gameRef.Level.number = "26";
+            // Compared as integers, so 26 ranks above 9 where text order would not; this step only
+            // ever raises the highest level.
+            if(int.Parse(Game.current.Level.number) > int.Parse(Game.current.Level.highestLevelNumber)) Game.current.Level.highestLevelNumber = Game.current.Level.number;
             if(int.Parse(Game.current.Level.oliUnlocked) == 1)manager.AddOli();
             else manager.HideOli();
 
             Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 1] = Game.current.Level.name;
-            // Slot 2 receives highestLevelNumber as it currently stands before saving.
             Game.current.PlayerData.PlayerArray[manager.GetComponent<GameData>().playerNumber, 2] = Game.current.Level.highestLevelNumber;
             SaveLoad.Save();
         }
