@@ -69,6 +69,12 @@ public class AstarAI : MonoBehaviour
 
             Rotate();
 
+            // Near the end the player is still checked, so a player who moves on gets a new path.
+            if (!isRunning)
+            {
+                StartCoroutine(CheckEnemy());
+            }
+
             //return so that it skips the rest of the logic below
             return;
         }
@@ -100,7 +106,7 @@ public class AstarAI : MonoBehaviour
         Vector3 endPos = path.vectorPath[currentWaypoint];
 
         //Apply the movement to the AI between the two points
-        transform.position = Vector3.Slerp(transform.position, endPos, Time.deltaTime * moveSpeed);
+        transform.position = Vector3.Lerp(transform.position, endPos, Time.deltaTime * moveSpeed);
 
         //Once at the coordinate, start the enemy activity coroutine
         if (transform.position == endPos)

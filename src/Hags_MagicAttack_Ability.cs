@@ -92,6 +92,7 @@ public class Hags_MagicAttack_Ability : MonoBehaviour
     {
         // Layer 1 is zeroed for the pause; the blend brings it back when casting starts.
         animatorRef.SetLayerWeight(1, 0);
+        currentWeight = 0;
         yield return new WaitForSeconds(seconds);
         readyToFire = true;
     }
@@ -103,7 +104,7 @@ public class Hags_MagicAttack_Ability : MonoBehaviour
         yield return new WaitForSeconds(seconds);
         readyToFire = false;
         isFiringMagicBolts = false;
-        // Leaves the weight at 1 so the next blend starts from full weight.
+        // The blend has brought the layer to full weight; the next pause zeroes both again.
         currentWeight = 1;
         casting = false; 
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Enemy bolt: pushed forward each frame, explodes on scenery collisions, and damages the player
+/// Enemy bolt: pushed forward each physics step, explodes on scenery collisions, and damages the player
 /// when the forward ray hits.
 /// </summary>
 public class MagicBoltManager : MonoBehaviour
@@ -10,8 +10,7 @@ public class MagicBoltManager : MonoBehaviour
     Quaternion rotation;
     Vector3 position;
     /// <summary>
-    /// Force is added per rendered frame, not per physics step, so acceleration depends on frame
-    /// rate.
+    /// Force is added per physics step, so acceleration does not depend on frame rate.
     /// </summary>
     float magicBoltForce = 25f;
 
@@ -40,13 +39,6 @@ public class MagicBoltManager : MonoBehaviour
     void Start()
     {
 
-    }
-
-    // Update is called once per frame
-    void Update()
-    {
-        //Move Object Forward
-        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
     }
 
     void OnCollisionEnter(Collision Col)
@@ -94,6 +86,8 @@ public class MagicBoltManager : MonoBehaviour
 
     void FixedUpdate()
     {
+        //Move Object Forward
+        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
 
         // A 0.5 unit ray reaches the target before the physics contact, so player hits register
         // even without a collision.
@@ -131,10 +125,11 @@ public class MagicBoltManager : MonoBehaviour
 
                 var relativePlayerPos = transform.TransformDirection(new Vector3(0, 0, -0.2f));
                 position = hit.point + relativePlayerPos;
+                rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
                 MagicBoltExplode();
 
                 //Destroy Particles
-                Destroy(this.gameObject);
+                Destroy(transform.parent.gameObject);
             }
         }
     }

@@ -10,7 +10,7 @@ public class MajoldaMagicBoltManager : MonoBehaviour
     Vector3 position;
     public GameObject particleTrail;
     /// <summary>
-    /// Force is added per rendered frame, so acceleration depends on frame rate.
+    /// Force is added per physics step, so acceleration does not depend on frame rate.
     /// </summary>
     float magicBoltForce = 25f;
 
@@ -39,13 +39,6 @@ public class MajoldaMagicBoltManager : MonoBehaviour
     void Start()
     {
 
-    }
-
-    // Update is called once per frame
-    void Update()
-    {
-        //Move Object Forward
-        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
     }
 
     void OnCollisionEnter(Collision Col)
@@ -93,6 +86,8 @@ public class MajoldaMagicBoltManager : MonoBehaviour
 
     void FixedUpdate()
     {
+        //Move Object Forward
+        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
 
         // A 0.5 unit ray catches the player ahead of contact.
         if (Physics.Raycast(transform.position, transform.forward, out RaycastHit hit, 0.5f))
@@ -127,7 +122,7 @@ public class MajoldaMagicBoltManager : MonoBehaviour
                 //is more central to player
                 var relativePlayerPos = transform.TransformDirection(new Vector3(0, 0, -0.2f));
                 position = hit.point + relativePlayerPos;
-                // Uses the rotation left from an earlier hit, or identity if none occurred.
+                rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
                 Instantiate(magicBoltExplosionRef, position, rotation);
 
                 //Destroy Particles

@@ -40,8 +40,6 @@ public class PlayerMagicBoltManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        //Move Object Forward
-        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
         // Invoke runs every frame, so each call queues another destroy; the first one to fire
         // removes the bolt 5 seconds after launch.
         Invoke("DestroyGameObject", 5);
@@ -158,6 +156,8 @@ public class PlayerMagicBoltManager : MonoBehaviour
 
     void FixedUpdate()
     {
+        //Move Object Forward
+        GetComponent<Rigidbody>().AddForce(transform.forward * magicBoltForce);
 
         if (Physics.Raycast(transform.position, transform.forward, out RaycastHit hit, 0.5f))
         {

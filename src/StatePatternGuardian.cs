@@ -209,12 +209,12 @@ public class StatePatternGuardian : MonoBehaviour
             StartCoroutine(MaterialFlashWhite(0.2f));
         }
 
-        // A standoff means two guardians' forward sensors hit each other. If the one ahead looks
-        // elsewhere, the flag keeps its previous value.
+        // A standoff means two guardians' forward sensors hit each other.
         if (whatIAmLookingAt != null && whatIAmLookingAt.GetComponent<StatePatternGuardian>()) {
             if (whatIAmLookingAt.GetComponent<StatePatternGuardian>().whatIAmLookingAt == gameObject) {
                 isMexicanStandoff = true;
             }
+            else { isMexicanStandoff = false; }
         }
         else { isMexicanStandoff = false; }
 
@@ -314,8 +314,8 @@ public class StatePatternGuardian : MonoBehaviour
     //Sensor 4 - Forward
         RaycastHit hit4;
 
-        // This uses the body's forward, not the eyes'. The flags are cleared only when nothing is
-        // hit, so a hit on another tag leaves them as they were.
+        // This uses the body's forward, not the eyes'. Each flag is cleared when the ray hits
+        // something else or nothing.
         if (Physics.Raycast(eyes.transform.position, transform.forward, out hit4, detectObjectsLength, myLayerMask))
         {
             if (hit4.collider.CompareTag(playerTag)) {
@@ -326,15 +326,18 @@ public class StatePatternGuardian : MonoBehaviour
                 angleRadarScriptRef.playerFound = true;
                 weaponRef.GetComponent<WeaponManager>().playerRef = playerTarget;
             }
+            else { playerInFront = false; }
 
             if (hit4.collider.CompareTag(portcullisTag)) {
                 doorInFront = true;
             }
+            else { doorInFront = false; }
             
             if(hit4.collider.CompareTag(enemyTag)) {
                 enemyInFront = true;
                 whatIAmLookingAt = hit4.collider.transform.gameObject;
             }
+            else { enemyInFront = false; whatIAmLookingAt = null; }
         }
         else 
         {
@@ -357,6 +360,7 @@ public class StatePatternGuardian : MonoBehaviour
                 angleRadarScriptRef.playerFound = true;
                 weaponRef.GetComponent<WeaponManager>().playerRef = playerTarget;
             }
+            else { playerBehind = false; }
         }
         else { playerBehind = false; }
 
@@ -373,6 +377,7 @@ public class StatePatternGuardian : MonoBehaviour
                 angleRadarScriptRef.playerFound = true;
                 weaponRef.GetComponent<WeaponManager>().playerRef = playerTarget;
             }
+            else { playerToRight = false; }
         }
         else { playerToRight = false; }
 
@@ -389,6 +394,7 @@ public class StatePatternGuardian : MonoBehaviour
                 angleRadarScriptRef.playerFound = true;
                 weaponRef.GetComponent<WeaponManager>().playerRef = playerTarget;
             }
+            else { playerToLeft = false; }
         }
         else { playerToLeft = false; }
 
@@ -443,14 +449,14 @@ public class StatePatternGuardian : MonoBehaviour
         float destroyDelay = system.main.duration + system.main.startLifetimeMultiplier;
         system.Play();
         system.transform.position = pos;
-        Destroy(system, destroyDelay);
+        Destroy(system.gameObject, destroyDelay);
 
 		ParticleSystem systemTwo = Instantiate(Resources.Load("Deathblast", typeof(ParticleSystem))) as ParticleSystem;
 		float destroyDelay2 = systemTwo.main.duration + systemTwo.main.startLifetimeMultiplier;
 		systemTwo.Play();
 		systemTwo.transform.position = pos;
 		
-        Destroy(systemTwo, destroyDelay2);
+        Destroy(systemTwo.gameObject, destroyDelay2);
 
         GameObject explodeSystem = Instantiate(Resources.Load("PR_SFX_Explosion")) as GameObject;
         explodeSystem.transform.position = transform.position;

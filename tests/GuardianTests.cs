@@ -94,6 +94,19 @@ public class GuardianTests : WorldTest
 
         Assert.True(guardian.playerInFront && guardian.transform.eulerAngles.y > 45f);
         Assert.Equal(90, HealthManager.instance.playerHealth);
+
+        // He steps to its left and a wall stands where he was, then he goes and a wall stands
+        // there too: each sensor that saw him clears.
+        Transform player = GameObject.FindWithTag("Player").transform;
+        Box("Wall", player.position, new Vector3(0.5f, 1, 0.5f), "Wall");
+        player.position = guardian.transform.position - guardian.transform.right;
+        guardian.FixedUpdate();
+        Assert.False(guardian.playerInFront);
+        Assert.True(guardian.playerToLeft);
+        Box("Wall", player.position, new Vector3(0.5f, 1, 0.5f), "Wall");
+        player.position = new Vector3(10, 0.5f, 10);
+        guardian.FixedUpdate();
+        Assert.False(guardian.playerToLeft);
     }
 
     [Fact]
@@ -219,5 +232,24 @@ public class GuardianTests : WorldTest
 
         Assert.Equal(90, HealthManager.instance.playerHealth);
         Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+    }
+
+    [Theory]
+    [InlineData(typeof(MagicBoltManager))]
+    [InlineData(typeof(MajoldaMagicBoltManager))]
+    [InlineData(typeof(PlayerMagicBoltManager))]
+    public void ABoltFliesAsFarAtAnyFrameRate(System.Type boltType)
+    {
+        float Flight(float frameTime)
+        {
+            var bolt = new GameObject("Bolt");
+            bolt.AddComponent<Rigidbody>().useGravity = false;
+            bolt.AddComponent(boltType);
+            StandIn.Run(0.5f, frameTime);
+            Object.Destroy(bolt);
+            return bolt.transform.position.z;
+        }
+
+        Assert.Equal(Flight(1f / 30), Flight(1f / 120), 1);
     }
 }

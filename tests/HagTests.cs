@@ -67,6 +67,12 @@ public class HagTests : WorldTest
         StandIn.Run(0.6f);
         Assert.Equal("BackStepStateHag", hag.currentStateName);
         Assert.True(hag.animator.GetBool("isFiringMagic"));
+
+        // The next cast blends her arm layer up from nothing again.
+        for (int frame = 0; frame < 600 && magic.casting; frame++) StandIn.Step();
+        for (int frame = 0; frame < 600 && !magic.casting; frame++) StandIn.Step();
+        Assert.True(magic.casting);
+        Assert.True(hag.animator.GetLayerWeight(1) < 0.5f);
     }
 
     [Fact]

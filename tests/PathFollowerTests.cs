@@ -21,14 +21,21 @@ public class PathFollowerTests : WorldTest
         GameObject target = Box("Player", new Vector3(0, 0.5f, 4), new Vector3(0.5f, 0.5f, 0.5f), "Player");
         GameObject follower = Follower<AstarAI>();
 
-        float widest = 0f;
+        float widest = 0f, offLevel = 0f;
         for (int i = 0; i < 200; i++)
         {
             StandIn.Run(0.1f);
             widest = Mathf.Max(widest, Mathf.Abs(follower.transform.position.x));
+            offLevel = Mathf.Max(offLevel, Mathf.Abs(follower.transform.position.y - 0.5f));
         }
 
         Assert.True(widest > 1.5f);
+        Assert.True(offLevel < 0.01f, "the follower left its level by " + offLevel);
+        Assert.True(Vector3.Distance(follower.transform.position, target.transform.position) < 1.5f);
+
+        // At its path's end it still checks the player, and follows him when he moves on.
+        target.transform.position = new Vector3(3, 0.5f, 5);
+        StandIn.Run(20f);
         Assert.True(Vector3.Distance(follower.transform.position, target.transform.position) < 1.5f);
     }
 
