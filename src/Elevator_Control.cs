@@ -55,9 +55,9 @@ public class Elevator_Control : MonoBehaviour
     {
         PlayerRef = GameObject.FindWithTag("Player");
         elevatorDoor_Animator_ControllerRef = birdcage_Door_AnimateRef.GetComponent<Animator>();
-        // The first floor world position is the parent position plus the local liftDestination
-        // offset.
-        firstFloorPos = transform.position + liftDestination;
+        // The first floor world position is the local liftDestination offset taken into world
+        // space, as MoveToFirstFloor's target is.
+        firstFloorPos = transform.TransformPoint(liftDestination);
         groundfloorPos = transform.position;
         startingPos = transform.position;
 

@@ -72,7 +72,7 @@ public class Elevator_Control_Plus : MonoBehaviour
     {
         elevatorDoor_Animator_ControllerRef = birdcage_Door.GetComponent<Animator>();
         switch_Animator_ControllerRef = elevator_SwitchRef.GetComponent<Animator>();
-        firstFloorPos = transform.position + liftDestination;
+        firstFloorPos = transform.TransformPoint(liftDestination);
         groundfloorPos = transform.position;
         startingPos = transform.position;
     }

@@ -15,6 +15,7 @@ public class Elevator_Sparks_Control : MonoBehaviour {
     public AudioClip brokenClip;
 
     public bool isColliding;
+    bool isScheduled;
 
     void Start () {
 
@@ -30,10 +31,11 @@ public class Elevator_Sparks_Control : MonoBehaviour {
 	
 	void Update () {
 
-        // The flag set by OnTriggerEnter is consumed here, so each entry schedules one Invoke.
+        // The flag set by OnTriggerEnter is consumed here; only the first entry schedules the Invoke.
         if (isColliding) {
             isColliding = false;
-            Invoke("InitiateParticles", 1.4f);
+            if (!isScheduled) Invoke("InitiateParticles", 1.4f);
+            isScheduled = true;
         }
     }
 

@@ -67,7 +67,7 @@ public class Greypoos_Note_Manager : MonoBehaviour
             ParticleSystem missile = Instantiate(Resources.Load("GreyPoos_Magic_Explosion", typeof(ParticleSystem))) as ParticleSystem;
             missile.Play();
             missile.transform.position = ParticleSpawnPosition.transform.position;
-            Destroy(missile, 2);
+            Destroy(missile.gameObject, 2);
             source.Play();
             StartCoroutine(FadeDownObject(0.1f));
             Destroy(this.gameObject, 1.3f);

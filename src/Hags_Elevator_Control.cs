@@ -129,9 +129,9 @@ public class Hags_Elevator_Control : MonoBehaviour
         elevatorDoor_Animator_ControllerRef = ElevatorDoorRef.GetComponent<Animator>();
 
         // These are world positions. For example, position (0,0,0) with liftDestination (0,10,0)
-        // gives firstFloorPos (0,10,0). MoveLift targets TransformPoint of the same offset. The
-        // cage is only recognised at a floor if its end position equals these values.
-        firstFloorPos = transform.position + liftDestination;
+        // gives firstFloorPos (0,10,0). It is TransformPoint of the offset, as MoveLift's target
+        // is. The cage is only recognised at a floor if its end position equals these values.
+        firstFloorPos = transform.TransformPoint(liftDestination);
         groundfloorPos = transform.position;
         startingPos = transform.position;
 

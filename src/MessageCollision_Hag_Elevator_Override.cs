@@ -49,13 +49,13 @@ public class MessageCollision_Hag_Elevator_Override : MonoBehaviour
             ElevatorObject.GetComponent<Hags_Elevator_Control>().passengerPresent = false;
             isColliding = false;
         }
-        // Exit clears only the player's flag. ActionDetector.isInPosition is left set.
+        // The player's exit also takes him out of position, so the lift is worked only from inside.
         if (Col.CompareTag(playerTag))
         {
           
             ElevatorObject.GetComponent<Hags_Elevator_Control>().elfPassengerPresent = false;
             isColliding = false;
-            
+            ActionDetector.instance.isInPosition = false;
         }
     }
 

@@ -268,7 +268,8 @@ public class StairControl : MonoBehaviour
         }
         else
         {
-            monsterIsInTheWay = false;
+            // A miss here keeps a monster that the lower ray saw.
+            monsterIsInTheWay = MonsterLowerHit.collider != null && MonsterLowerHit.collider.CompareTag(enemyTag);
             playerIsAtTheTop = false;
         }
     }

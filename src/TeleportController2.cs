@@ -6,6 +6,7 @@ public class TeleportController2 : MonoBehaviour
 {
     StateManager manager;
     public GameObject gameManagerRef;
+    bool isWaiting;
 
     // Start is called before the first frame update
     void Start()
@@ -21,11 +22,13 @@ public class TeleportController2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Each physics step inside starts another 2-second wait, and each wait ends in its own state
-    /// switch.
+    /// A physics step inside starts a 2-second wait unless one is running; the wait ends in the
+    /// state switch.
     /// </summary>
     void OnTriggerStay()
     {
+        if (isWaiting) return;
+        isWaiting = true;
         StartCoroutine(waitingForPlayerStop(2f));
     }
 
@@ -33,5 +36,6 @@ public class TeleportController2 : MonoBehaviour
     {
         yield return new WaitForSeconds(duration);
         manager.SwitchState(new PlayStateScene4(manager));
+        isWaiting = false;
     }
 }

@@ -39,12 +39,14 @@ public class Toilet_Manager : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider leaving the zone resets it, not just the tagged player, and this re-arms the
-    /// damage.
+    /// The player leaving the zone resets it, and this re-arms the damage.
     /// </summary>
     private void OnTriggerExit(Collider other)
     {
-        isTriggered = false;
-        DoOnce = true;
+        if (other.CompareTag(playerTag))
+        {
+            isTriggered = false;
+            DoOnce = true;
+        }
     }
 }

@@ -28,4 +28,10 @@ public class Zone_MessageCollision : MonoBehaviour
         else
             isDetectingPlayer = false;
     }
+
+    void OnTriggerExit(Collider myTrigger)
+    {
+        if (myTrigger.CompareTag(playerTag))
+            isDetectingPlayer = false;
+    }
 }

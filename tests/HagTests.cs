@@ -145,6 +145,7 @@ public class HagTests : WorldTest
         lift.SetActive(false);
         lift.tag = "ElevatorDoor";
         lift.transform.position = new Vector3(0, 0, 3);
+        lift.transform.localScale = new Vector3(1, 2, 1); // its destination is in its own units
         GameObject cage = Part("PR_Hags_BirdCage", lift, new Vector3(0, 0, 3), new Vector3(1, 2, 1), components: typeof(AudioSource));
         Part("CageFloor", cage, new Vector3(0, -0.05f, 3), new Vector3(1, 0.1f, 1), "Ground");
         Part("CageZone", cage, new Vector3(0, 0.5f, 3), new Vector3(0.8f, 0.8f, 0.8f), trigger: true, components: typeof(MessageCollision_Hag_Elevator_Override));
@@ -160,7 +161,7 @@ public class HagTests : WorldTest
         hag.monsterHealth = 10f;
         Hags_Elevator_Control control = lift.AddComponent<Hags_Elevator_Control>();
         control.HagRef = hag.gameObject;
-        control.liftDestination = new Vector3(0, 5, 0);
+        control.liftDestination = new Vector3(0, 2.5f, 0);
         control.liftTime = 2f;
         lift.SetActive(true);
 
@@ -212,5 +213,9 @@ public class HagTests : WorldTest
         StandIn.Run(6.5f);
         Assert.True(lift.isAtGroundFloor);
         Assert.Equal(0.5f, player.transform.position.y, 2);
+
+        player.transform.position = new Vector3(0, 0.5f, 0); // out of the cage, the lift is no longer his to work
+        StandIn.Run(0.5f);
+        Assert.False(ActionDetector.instance.isInPosition);
     }
 }

@@ -26,6 +26,7 @@ public class LevelPartsTests : WorldTest
         var lift = new GameObject("Lift", typeof(AudioSource));
         lift.tag = "ElevatorDoor";
         lift.transform.position = new Vector3(0, 0, 1);
+        lift.transform.localScale = new Vector3(1, 2, 1); // its destination is in its own units
         GameObject cage = Box("PR_Birdcage_Elevator", new Vector3(0, 0, 1), Vector3.one, "ElevatorDoor");
         cage.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
         cage.AddComponent<AudioSource>().clip = Clip("hum");
@@ -40,7 +41,7 @@ public class LevelPartsTests : WorldTest
         outer.AddComponent<Animator>();
         outer.transform.SetParent(lift.transform);
         var control = lift.AddComponent<Elevator_Control_Plus>();
-        control.liftDestination = new Vector3(0, 3, 0);
+        control.liftDestination = new Vector3(0, 1.5f, 0);
         control.liftTime = 2f;
         control.elevatorPingClip = Clip("ping");
         control.LiftBlockRef = Box("LiftBlock", new Vector3(0, 0.5f, 0.6f), new Vector3(1, 1, 0.1f), "Wall");
@@ -86,13 +87,14 @@ public class LevelPartsTests : WorldTest
         var lift = new GameObject("Lift");
         lift.tag = "ElevatorDoor";
         lift.transform.position = new Vector3(0, 0, 1);
+        lift.transform.localScale = new Vector3(1, 2, 1); // its destination is in its own units
         var cage = Child("PR_Birdcage_Elevator", lift, Vector3.zero);
         Box("LiftFloor", new Vector3(0, -0.05f, 1), new Vector3(1, 0.1f, 1), "Ground").transform.SetParent(cage.transform);
         GameObject door = Box("Birdcage_Elevator", new Vector3(0, 0.5f, 1.45f), new Vector3(1, 1, 0.1f), "Wall");
         door.AddComponent<Animator>();
         door.transform.SetParent(cage.transform);
         var control = lift.AddComponent<Elevator_Control>();
-        control.liftDestination = new Vector3(0, 4, 0);
+        control.liftDestination = new Vector3(0, 2, 0);
         control.liftTime = 3f;
         // Small, so that the player is well into the cage when it leaves.
         Zone<MessageCollision_Elevator_Override>(cage, new Vector3(0, 0.5f, 1.2f)).transform.localScale = Vector3.one / 8;
@@ -114,18 +116,21 @@ public class LevelPartsTests : WorldTest
     }
 
     [Fact]
-    public void TheDepletorTakesTenAtEachEntryAndTheToiletThirtyOncePerVisit()
+    public void TheDepletorTakesTenAtEachEntryAndTheToiletThirtyOncePerVisitAndAZoneSeesThePlayerOnlyInside()
     {
         Floor(0, 2);
         StartAt(new Vector3(0, 0.5f, 0));
         Box("HealthDepletor", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<HealthDepletor>();
         Box("Toilet", new Vector3(0, 0.5f, 2), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<Toilet_Manager>();
+        var zone = Box("Zone", new Vector3(0, 0.5f, 1), new Vector3(0.8f, 0.8f, 0.8f), trigger: true).AddComponent<Zone_MessageCollision>();
 
         Tap("w");
         Assert.Equal(90, HealthManager.instance.playerHealth);
+        Assert.True(zone.isDetectingPlayer);
         Tap("w");
         StandIn.Run(1f);
         Assert.Equal(60, HealthManager.instance.playerHealth);
+        Assert.False(zone.isDetectingPlayer);
         Tap("s");
         Tap("w");
         Assert.Equal(20, HealthManager.instance.playerHealth);

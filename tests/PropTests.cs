@@ -303,16 +303,17 @@ public class PropTests : WorldTest
     }
 
     [Fact]
-    public void TheStairAheadTakesThePlayerUpAndTheStairBehindTakesHimDown()
+    public void TheStairAheadTakesThePlayerUpAndTheStairBehindTakesHimDownAndAMonsterOnItsLowerRayIsSeen()
     {
         Floor(0, 0);
         Floor(2, 2, 1f);
         GameObject stair = Box("Stair", new Vector3(0, 0, 1), new Vector3(1, 3.2f, 1), "Stair");
         stair.transform.rotation = Quaternion.Euler(0, -90, 0);
         stair.AddComponent<AudioSource>();
-        Part(stair, "TopDestination", new Vector3(0, 1.5f, 2), 0.4f).AddComponent<StaircaseDestinationControl>();
-        Part(stair, "BottomDestination", new Vector3(0, 0.5f, 0), 0.4f).AddComponent<StaircaseDestinationControl>();
-        stair.AddComponent<StairControl>().Layer = ~0;
+        // The destinations are on Ignore Raycast, so the stair's rays see only the player and monsters.
+        Part(stair, "TopDestination", new Vector3(0, 1.5f, 2), 0.4f).AddComponent<StaircaseDestinationControl>().gameObject.layer = 2;
+        Part(stair, "BottomDestination", new Vector3(0, 0.5f, 0), 0.4f).AddComponent<StaircaseDestinationControl>().gameObject.layer = 2;
+        stair.AddComponent<StairControl>().Layer = Physics.DefaultRaycastLayers;
         GameObject player = StartAt(new Vector3(0, 0.5f, 0));
 
         Tap("f");
@@ -322,6 +323,10 @@ public class PropTests : WorldTest
         Tap("r");
         StandIn.Run(1.5f);
         Assert.Equal(0f, Vector3.Distance(new Vector3(0, 0.5f, 0), player.transform.position), 3);
+
+        Box("Monster", new Vector3(0, 0.5f, 0.4f), Vector3.one * 0.1f, "Enemy"); // nobody on the upper ray
+        StandIn.Run(0.1f);
+        Assert.True(stair.GetComponent<StairControl>().monsterIsInTheWay);
     }
 
     [Fact]
