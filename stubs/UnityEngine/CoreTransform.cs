@@ -31,6 +31,7 @@ namespace UnityEngine
             bool wasActive = gameObject.activeInHierarchy;
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
+            Vector3 worldScale = lossyScale;
             DetachFromParent();
             parentRef = newParent;
             if (newParent != null) newParent.children.Add(this);
@@ -38,6 +39,8 @@ namespace UnityEngine
             {
                 position = worldPosition;
                 rotation = worldRotation;
+                Vector3 parentScale = newParent != null ? newParent.lossyScale : Vector3.one;
+                localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
             }
             bool nowActive = gameObject.activeInHierarchy;
             if (wasActive != nowActive)
