@@ -47,10 +47,10 @@ namespace Assets.Code.States
 
             // The saved health and mana are strings, and int.Parse throws if either one is empty
             // or not a number.
-            int healthParser = int.Parse(Game.current.Level.playerHealth);
-            int manaParser = int.Parse(Game.current.Level.manaHealth);
-            HealthManager.instance.playerHealth = healthParser;
-            HealthManager.instance.manaHealth = manaParser;
+            int health = int.Parse(Game.current.Level.playerHealth);
+            int mana = int.Parse(Game.current.Level.manaHealth);
+            HealthManager.instance.playerHealth = health;
+            HealthManager.instance.manaHealth = mana;
 
 
             manager.gameRef.Level.name = "PlayStateScene18";
@@ -58,17 +58,17 @@ namespace Assets.Code.States
 
             // The highest level only ever goes up. Entering level 18 with highest "17" raises it
             // to "18".
-            int numberLevelcounter = int.Parse(Game.current.Level.number);
-            int highestLevelCounter = int.Parse(Game.current.Level.highestLevelNumber);
+            int levelNumber = int.Parse(Game.current.Level.number);
+            int highestLevelNumber = int.Parse(Game.current.Level.highestLevelNumber);
 
-            if (numberLevelcounter > highestLevelCounter)
+            if (levelNumber > highestLevelNumber)
             {
                 Game.current.Level.highestLevelNumber = Game.current.Level.number;
             }
 
             // The companion shows only when oliUnlocked is 1; any other number hides it.
-            int oliCounter = int.Parse(Game.current.Level.oliUnlocked);
-            if (oliCounter == 1)
+            int oliUnlocked = int.Parse(Game.current.Level.oliUnlocked);
+            if (oliUnlocked == 1)
             {
                 manager.AddOli();
             }
