@@ -128,7 +128,7 @@ public class StateManager : MonoBehaviour
         string manaString = HealthManager.instance.manaHealth.ToString();
         int playerNumber = GetComponent<GameData>().playerNumber;
         // Player save row columns: 3 holds the oli flag, 4 health and 5 mana, all as strings.
-        Game.current.PlayerData.PlayerArray[playerNumber, 4] = Game.current.Level.playerHealth.ToString();
+        Game.current.PlayerData.PlayerArray[playerNumber, 4] = Game.current.Level.playerHealth;
         Game.current.PlayerData.PlayerArray[playerNumber, 5] = manaString;
         Game.current.PlayerData.PlayerArray[playerNumber, 3] = Game.current.Level.oliUnlocked;
         SaveLoad.Save();
