@@ -259,8 +259,7 @@ public class LevelSelect_Manager : MonoBehaviour
 public void PutElfIcon()
 {
 
-int temp = positionNumber -1;
-        ElfIcon.GetComponent<RectTransform>().anchoredPosition = LevelGroup[temp].LevelButton.GetComponent<RectTransform>().anchoredPosition;
+        ElfIcon.GetComponent<RectTransform>().anchoredPosition = LevelGroup[positionNumber - 1].LevelButton.GetComponent<RectTransform>().anchoredPosition;
 }
 
 
