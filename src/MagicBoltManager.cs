@@ -79,7 +79,7 @@ public class MagicBoltManager : MonoBehaviour
     private void MagicBoltExplode()
     {
         GameObject magicBoltExplode;
-        magicBoltExplode = Instantiate(magicBoltExplosionRef) as GameObject;
+        magicBoltExplode = Instantiate(magicBoltExplosionRef);
         magicBoltExplode.transform.position = position;
         magicBoltExplode.transform.rotation = rotation;
     }
