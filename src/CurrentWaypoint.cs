@@ -13,8 +13,8 @@ public class CurrentWaypoint : MonoBehaviour
     {
         // Mirrors the waypoint of the AstarAI on "Mover", and that object must exist every frame.
         GameObject mover = GameObject.Find("Mover");
-        AstarAI currentWaypointMove = mover.GetComponent<AstarAI>();
-        transform.position = currentWaypointMove.pathPosition;
+        AstarAI moverAI = mover.GetComponent<AstarAI>();
+        transform.position = moverAI.pathPosition;
         
     }
 }

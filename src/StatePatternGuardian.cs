@@ -299,9 +299,9 @@ public class StatePatternGuardian : MonoBehaviour
 
         // The local direction (0, -1, 2) points down and forward about 26.6° below level. Over 1.6
         // units the ray reaches about 1.43 forward and 0.72 down.
-        Vector3 rayPosition = transform.TransformDirection(new Vector3(0, -1f, 2f));
+        Vector3 rayDirection = transform.TransformDirection(new Vector3(0, -1f, 2f));
 
-        if (Physics.Raycast(eyes.transform.position,  rayPosition, out hit3, 1.6f, myLayerMask)) 
+        if (Physics.Raycast(eyes.transform.position,  rayDirection, out hit3, 1.6f, myLayerMask)) 
         {
             // groundAhead is cleared only when nothing is hit. A hit on another tag keeps the old
             // value.
