@@ -10,7 +10,7 @@ public class PauseStateGuardian : IGuardianState
 
     private readonly StatePatternGuardian _guardian;
 
-    private bool _isReadyToDecide;
+    private bool _isDeciding;
 
     private float _minTimeWait = 2.0f;
     public PauseStateGuardian(StatePatternGuardian statePatternGuardian)
@@ -25,8 +25,8 @@ public class PauseStateGuardian : IGuardianState
 
         // The flag lets only one Analyze run at a time. It is cleared when a check ends without a
         // standoff, so the next frame starts another check.
-        if(!_isReadyToDecide) {
-            _isReadyToDecide = true;
+        if(!_isDeciding) {
+            _isDeciding = true;
             _guardian.animator.SetBool("isIdling", true);
             
             // StartCoroutine runs Analyze up to its first yield right away. The checks before the
@@ -64,7 +64,7 @@ public class PauseStateGuardian : IGuardianState
             ToPatrolState();
             _guardian.animator.SetBool("isIdling", false);
         }
-        else { _isReadyToDecide = false; }
+        else { _isDeciding = false; }
     }
 
     public void OnTriggerEnter(Collider other)
@@ -77,7 +77,7 @@ public class PauseStateGuardian : IGuardianState
 
     public void ToPatrolState()
     {
-        _isReadyToDecide = false;
+        _isDeciding = false;
         if (_guardian.path != null) { _guardian.path = null; }
         _guardian.havePath = false;
         _guardian.animator.SetBool("isIdling", false);
@@ -95,7 +95,7 @@ public class PauseStateGuardian : IGuardianState
 
     public void ToFightState()
     {
-		_isReadyToDecide = false;
+		_isDeciding = false;
         _guardian.currentState = _guardian.fightState;
     }
 

@@ -11,7 +11,7 @@ public class ReturnStateGuardian : IGuardianState
     private readonly StatePatternGuardian _guardian;
     private Seeker _seeker;
     public Path path;
-    private bool _isReadyToDecide;
+    private bool _isDeciding;
     private bool _isReadyToRotate;
 
     private bool _enemyObstructing;
@@ -36,8 +36,8 @@ public class ReturnStateGuardian : IGuardianState
         // A fresh pause of 1 to 3 seconds is drawn every frame. Only the value drawn while no wait
         // is running is used.
         _pauseTime = Random.Range(_minTime, _maxTime);
-        if(!_isReadyToDecide) {
-            _isReadyToDecide = true;
+        if(!_isDeciding) {
+            _isDeciding = true;
             _guardian.StartCoroutine(WaitAMoment(_pauseTime));
         }
 
@@ -55,7 +55,7 @@ public class ReturnStateGuardian : IGuardianState
     {
         yield return new WaitForSeconds(seconds);
         RayCastAhead(_raycastDistance);
-        _isReadyToDecide = false;
+        _isDeciding = false;
     }
 
     public void CheckinFront()
