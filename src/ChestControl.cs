@@ -71,74 +71,74 @@ public class ChestControl : MonoBehaviour
         switch (randomInt)
         {
             case 1: // TRAP_BAD_HEALTH_FISH
-                var clone1 = Resources.Load("Pickups/PR_Badhealth_Fish") as GameObject;
-                var potion1 = Instantiate(clone1, transform.position, Quaternion.identity) as GameObject;
-                potion1.transform.parent = GetComponent<Transform>();
+                var prefab1 = Resources.Load("Pickups/PR_Badhealth_Fish") as GameObject;
+                var pickup1 = Instantiate(prefab1, transform.position, Quaternion.identity) as GameObject;
+                pickup1.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementHealth(10));
                 StartCoroutine(ParticleEffectDark());
                 break;
 
             case 2: // TRAP_EVIL_EYES
-                var clone2 = Resources.Load("Pickups/PR_Evil_Eyes") as GameObject;
-                var potion2 = Instantiate(clone2, transform.position, Quaternion.identity) as GameObject;
-                potion2.transform.parent = GetComponent<Transform>();
+                var prefab2 = Resources.Load("Pickups/PR_Evil_Eyes") as GameObject;
+                var pickup2 = Instantiate(prefab2, transform.position, Quaternion.identity) as GameObject;
+                pickup2.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementHealth(20));
                 break;
 
             case 3: // HEALTH_APPLE
-                var clone3 = Resources.Load("Pickups/PR_Health_Apple") as GameObject;
-                var potion3 = Instantiate(clone3, transform.position, Quaternion.identity) as GameObject;
-                potion3.transform.parent = GetComponent<Transform>();
+                var prefab3 = Resources.Load("Pickups/PR_Health_Apple") as GameObject;
+                var pickup3 = Instantiate(prefab3, transform.position, Quaternion.identity) as GameObject;
+                pickup3.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(60));
                 StartCoroutine(ParticleEffect());
                 break;
 
             case 4: // HEALTH_CAKE
-                var clone4 = Resources.Load("Pickups/PR_Health_Cake") as GameObject;
-                var potion4 = Instantiate(clone4, transform.position, Quaternion.identity) as GameObject;
-                potion4.transform.parent = GetComponent<Transform>();
+                var prefab4 = Resources.Load("Pickups/PR_Health_Cake") as GameObject;
+                var pickup4 = Instantiate(prefab4, transform.position, Quaternion.identity) as GameObject;
+                pickup4.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(50));
                 StartCoroutine(DecrementMana(20));
                 StartCoroutine(ParticleEffect());
                 break;
 
             case 5: // HEALTH_PIE
-                var clone5 = Resources.Load("Pickups/PR_Health_Pie") as GameObject;
-                var potion5 = Instantiate(clone5, transform.position, Quaternion.identity) as GameObject;
-                potion5.transform.parent = GetComponent<Transform>();
+                var prefab5 = Resources.Load("Pickups/PR_Health_Pie") as GameObject;
+                var pickup5 = Instantiate(prefab5, transform.position, Quaternion.identity) as GameObject;
+                pickup5.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(40));
                 StartCoroutine(ParticleEffect());
             break;
 
             case 6: // HEALTH_POTION
-                var clone6 = Resources.Load("Pickups/PR_Health_Vial") as GameObject;
-                var potion6 = Instantiate(clone6, transform.position, Quaternion.identity) as GameObject;
-                potion6.transform.parent = GetComponent<Transform>();
+                var prefab6 = Resources.Load("Pickups/PR_Health_Vial") as GameObject;
+                var pickup6 = Instantiate(prefab6, transform.position, Quaternion.identity) as GameObject;
+                pickup6.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(100));
                 StartCoroutine(ParticleEffect());
                 break;
 
             case 7: // TRAP_HEALTH_EVIL_GEM	
-                var clone7 = Resources.Load("Pickups/PR_Magic_EvilGem") as GameObject;
-                var potion7 = Instantiate(clone7, transform.position, Quaternion.identity) as GameObject;
-                potion7.transform.parent = GetComponent<Transform>();
+                var prefab7 = Resources.Load("Pickups/PR_Magic_EvilGem") as GameObject;
+                var pickup7 = Instantiate(prefab7, transform.position, Quaternion.identity) as GameObject;
+                pickup7.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementMana(20));
                 StartCoroutine(DecrementHealth(10));
                 StartCoroutine(ParticleEffectDark());
                 break;
 
             case 8: // MAGIC_OGHAM
-                var clone8 = Resources.Load("Pickups/PR_Magic_Ogham") as GameObject;
-                var potion8 = Instantiate(clone8, transform.position, Quaternion.identity) as GameObject;
-                potion8.transform.parent = GetComponent<Transform>();
+                var prefab8 = Resources.Load("Pickups/PR_Magic_Ogham") as GameObject;
+                var pickup8 = Instantiate(prefab8, transform.position, Quaternion.identity) as GameObject;
+                pickup8.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementMana(50));
                 StartCoroutine(ParticleEffect());
                 break;
 
             case 9: // MAGIC_POTION
-                var clone9 = Resources.Load("Pickups/PR_Magic_Vial") as GameObject;
-                var potion9 = Instantiate(clone9, transform.position, Quaternion.identity) as GameObject;
-                potion9.transform.parent = GetComponent<Transform>();
+                var prefab9 = Resources.Load("Pickups/PR_Magic_Vial") as GameObject;
+                var pickup9 = Instantiate(prefab9, transform.position, Quaternion.identity) as GameObject;
+                pickup9.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementMana(potionManaAmount));
                 StartCoroutine(ParticleEffect());
                 break;

@@ -64,10 +64,10 @@ public class Greypoos_Note_Manager : MonoBehaviour
         {
             doOnce = false;
             sparkleParticles_PS.Stop();
-            ParticleSystem missile = Instantiate(Resources.Load("GreyPoos_Magic_Explosion", typeof(ParticleSystem))) as ParticleSystem;
-            missile.Play();
-            missile.transform.position = ParticleSpawnPosition.transform.position;
-            Destroy(missile.gameObject, 2);
+            ParticleSystem explosion = Instantiate(Resources.Load("GreyPoos_Magic_Explosion", typeof(ParticleSystem))) as ParticleSystem;
+            explosion.Play();
+            explosion.transform.position = ParticleSpawnPosition.transform.position;
+            Destroy(explosion.gameObject, 2);
             source.Play();
             StartCoroutine(FadeDownObject(0.1f));
             Destroy(this.gameObject, 1.3f);

@@ -301,18 +301,18 @@ public class HagsTower3_RoomManager : MonoBehaviour
     /// This object's own trigger drives playerIsInGallery: being inside it counts as out of the
     /// galleries, and leaving it counts as in one.
     /// </summary>
-    void OnTriggerStay(Collider myTrigger)
+    void OnTriggerStay(Collider other)
     {
-        if (myTrigger.CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             isDetectingPlayer = true;
             playerIsInGallery = false;
         }
     }
 
-    void OnTriggerExit(Collider myTrigger)
+    void OnTriggerExit(Collider other)
     {
-        if (myTrigger.CompareTag("Player"))
+        if (other.CompareTag("Player"))
         {
             isDetectingPlayer = false;
             playerIsInGallery = true;
