@@ -72,7 +72,7 @@ public class ChestControl : MonoBehaviour
         {
             case 1: // TRAP_BAD_HEALTH_FISH
                 var prefab1 = Resources.Load("Pickups/PR_Badhealth_Fish") as GameObject;
-                var pickup1 = Instantiate(prefab1, transform.position, Quaternion.identity) as GameObject;
+                var pickup1 = Instantiate(prefab1, transform.position, Quaternion.identity);
                 pickup1.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementHealth(10));
                 StartCoroutine(ParticleEffectDark());
@@ -80,14 +80,14 @@ public class ChestControl : MonoBehaviour
 
             case 2: // TRAP_EVIL_EYES
                 var prefab2 = Resources.Load("Pickups/PR_Evil_Eyes") as GameObject;
-                var pickup2 = Instantiate(prefab2, transform.position, Quaternion.identity) as GameObject;
+                var pickup2 = Instantiate(prefab2, transform.position, Quaternion.identity);
                 pickup2.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementHealth(20));
                 break;
 
             case 3: // HEALTH_APPLE
                 var prefab3 = Resources.Load("Pickups/PR_Health_Apple") as GameObject;
-                var pickup3 = Instantiate(prefab3, transform.position, Quaternion.identity) as GameObject;
+                var pickup3 = Instantiate(prefab3, transform.position, Quaternion.identity);
                 pickup3.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(60));
                 StartCoroutine(ParticleEffect());
@@ -95,7 +95,7 @@ public class ChestControl : MonoBehaviour
 
             case 4: // HEALTH_CAKE
                 var prefab4 = Resources.Load("Pickups/PR_Health_Cake") as GameObject;
-                var pickup4 = Instantiate(prefab4, transform.position, Quaternion.identity) as GameObject;
+                var pickup4 = Instantiate(prefab4, transform.position, Quaternion.identity);
                 pickup4.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(50));
                 StartCoroutine(DecrementMana(20));
@@ -104,7 +104,7 @@ public class ChestControl : MonoBehaviour
 
             case 5: // HEALTH_PIE
                 var prefab5 = Resources.Load("Pickups/PR_Health_Pie") as GameObject;
-                var pickup5 = Instantiate(prefab5, transform.position, Quaternion.identity) as GameObject;
+                var pickup5 = Instantiate(prefab5, transform.position, Quaternion.identity);
                 pickup5.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(40));
                 StartCoroutine(ParticleEffect());
@@ -112,7 +112,7 @@ public class ChestControl : MonoBehaviour
 
             case 6: // HEALTH_POTION
                 var prefab6 = Resources.Load("Pickups/PR_Health_Vial") as GameObject;
-                var pickup6 = Instantiate(prefab6, transform.position, Quaternion.identity) as GameObject;
+                var pickup6 = Instantiate(prefab6, transform.position, Quaternion.identity);
                 pickup6.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementHealth(100));
                 StartCoroutine(ParticleEffect());
@@ -120,7 +120,7 @@ public class ChestControl : MonoBehaviour
 
             case 7: // TRAP_HEALTH_EVIL_GEM	
                 var prefab7 = Resources.Load("Pickups/PR_Magic_EvilGem") as GameObject;
-                var pickup7 = Instantiate(prefab7, transform.position, Quaternion.identity) as GameObject;
+                var pickup7 = Instantiate(prefab7, transform.position, Quaternion.identity);
                 pickup7.transform.parent = GetComponent<Transform>();
                 StartCoroutine(DecrementMana(20));
                 StartCoroutine(DecrementHealth(10));
@@ -129,7 +129,7 @@ public class ChestControl : MonoBehaviour
 
             case 8: // MAGIC_OGHAM
                 var prefab8 = Resources.Load("Pickups/PR_Magic_Ogham") as GameObject;
-                var pickup8 = Instantiate(prefab8, transform.position, Quaternion.identity) as GameObject;
+                var pickup8 = Instantiate(prefab8, transform.position, Quaternion.identity);
                 pickup8.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementMana(50));
                 StartCoroutine(ParticleEffect());
@@ -137,7 +137,7 @@ public class ChestControl : MonoBehaviour
 
             case 9: // MAGIC_POTION
                 var prefab9 = Resources.Load("Pickups/PR_Magic_Vial") as GameObject;
-                var pickup9 = Instantiate(prefab9, transform.position, Quaternion.identity) as GameObject;
+                var pickup9 = Instantiate(prefab9, transform.position, Quaternion.identity);
                 pickup9.transform.parent = GetComponent<Transform>();
                 StartCoroutine(IncrementMana(potionManaAmount));
                 StartCoroutine(ParticleEffect());
@@ -181,7 +181,7 @@ public class ChestControl : MonoBehaviour
     {
         yield return new WaitForSeconds(animLength);
         var prefab = Resources.Load("Pickups/PR_Pickup_Pop") as GameObject;
-        var clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        var clone = Instantiate(prefab, transform.position, Quaternion.identity);
         // Set its parent
         clone.transform.parent = GetComponent<Transform>();
         // Set its position above the chest
@@ -200,7 +200,7 @@ public class ChestControl : MonoBehaviour
         yield return new WaitForSeconds(animLength);
         
         var prefab = Resources.Load("Pickups/PR_Pickup_Pop_Dark") as GameObject;
-        var clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        var clone = Instantiate(prefab, transform.position, Quaternion.identity);
         // Set its parent
         clone.transform.parent = GetComponent<Transform>();
         // Set its position above the chest

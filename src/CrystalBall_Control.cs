@@ -43,7 +43,7 @@ public class CrystalBall_Control : MonoBehaviour {
     {
         yield return new WaitForSeconds(animLength);
         var prefab = Resources.Load("Pickups/PR_Pickup_Pop") as GameObject;
-        var clone = Instantiate(prefab, transform.position, Quaternion.identity) as GameObject;
+        var clone = Instantiate(prefab, transform.position, Quaternion.identity);
         // Set its parent
         clone.transform.parent = GetComponent<Transform>();
         // Set its position above the crystal ball
