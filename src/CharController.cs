@@ -468,7 +468,7 @@ public class CharController : MonoBehaviour
 
         // Rounds x and z of the target to whole units and snaps there, e.g. 2.99997 becomes 3; y
         // is kept as given.
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -500,7 +500,7 @@ public class CharController : MonoBehaviour
 
         movingBackward = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -519,7 +519,7 @@ public class CharController : MonoBehaviour
 
         movingLeft = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -538,7 +538,7 @@ public class CharController : MonoBehaviour
 
         movingRight = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -968,7 +968,7 @@ public class CharController : MonoBehaviour
                 monsterForward = true;
                 Transform objectHit = remoteMonsterForward.collider.transform;
                 // if a monster is within 2 "spaces" near the char, it will wake up and move to obstruct the char, so we can no longer move where we would like around them
-                distanceToTargetIdentifiedForward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedForward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -983,7 +983,7 @@ public class CharController : MonoBehaviour
             {
                 monsterBackward = true;
                 Transform objectHit = remoteMonsterBackward.collider.transform;
-                distanceToTargetIdentifiedBackward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedBackward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -1001,7 +1001,7 @@ public class CharController : MonoBehaviour
             {
                 monsterRight = true;
                 Transform objectHit = remoteMonsterRight.collider.transform;
-                distanceToTargetIdentifiedRightward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedRightward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -1015,7 +1015,7 @@ public class CharController : MonoBehaviour
             {
                 monsterLeft = true;
                 Transform objectHit = remoteMonsterLeft.collider.transform;
-                distanceToTargetIdentifiedLeftward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedLeftward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
