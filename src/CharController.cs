@@ -98,7 +98,7 @@ public class CharController : MonoBehaviour
     public GameObject CHAR_Oli_Ref;
 
     /// <summary>
-    /// Unused in the shown code; the monster rays here use Mathf.Infinity as their length.
+    /// Unused; the monster rays here use Mathf.Infinity as their length.
     /// </summary>
     public float monsterFwdRayLength = 3f; // ray to determine how far away monsters are, use constants to avoid .55 float point issue
 

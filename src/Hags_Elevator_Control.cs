@@ -327,7 +327,7 @@ public class Hags_Elevator_Control : MonoBehaviour
             doorOpen = true;
             ElevatorRef.GetComponent<BoxCollider>().enabled = false;
 
-            // In the code here this latches true and is never cleared.
+            // This latches true and is never cleared.
             if (!doorOpenedByPlayerWhileHagIsReady)
             {
                 doorOpenedByPlayerWhileHagIsReady = true;
