@@ -37,7 +37,7 @@ public class Elevator_Control_Plus : MonoBehaviour
     public AudioClip elevatorPingClip;    
     bool arrivalMoment=false;
     bool DoOnce;
-    bool isElevatorHumAudioPlaying = true;
+    bool isElevatorHumStopped = true;
 
     void Awake()
     {
@@ -125,11 +125,11 @@ public class Elevator_Control_Plus : MonoBehaviour
             ElevatorRef.GetComponent<Collider>().enabled = true;  ElevatorRef.GetComponent<Collider>().tag = "Wall"; doorOpen = false; elevatorDoor_Animator_ControllerRef.SetBool("DoorOpen", false);
         }
         
-        // isElevatorHumAudioPlaying acts as a "may start" flag: the hum starts once per trip and
+        // isElevatorHumStopped acts as a "may start" flag: the hum starts once per trip and
         // is re-armed when CheckPosition sees a floor.
-        if (liftIsMoving && isElevatorHumAudioPlaying)
+        if (liftIsMoving && isElevatorHumStopped)
         {
-            isElevatorHumAudioPlaying = false;
+            isElevatorHumStopped = false;
             elevatorHumAudioSource.Play();
         }
         // Set when MoveLift finishes, so the ping plays once, on the next frame after arrival.
@@ -143,10 +143,10 @@ public class Elevator_Control_Plus : MonoBehaviour
     void CheckPosition()
     {
         if (ElevatorRef.transform.position == groundfloorPos)
-        { isAtGroundFloor = true; isAtFirstFloor = false; liftIsMoving = false; isElevatorHumAudioPlaying = true; elevatorHumAudioSource.Pause(); }
+        { isAtGroundFloor = true; isAtFirstFloor = false; liftIsMoving = false; isElevatorHumStopped = true; elevatorHumAudioSource.Pause(); }
 
         if (ElevatorRef.transform.position == firstFloorPos)
-        { isAtFirstFloor = true; isAtGroundFloor = false; liftIsMoving = false; isElevatorHumAudioPlaying = true; elevatorHumAudioSource.Pause();
+        { isAtFirstFloor = true; isAtGroundFloor = false; liftIsMoving = false; isElevatorHumStopped = true; elevatorHumAudioSource.Pause();
         }
     }
 

@@ -62,7 +62,7 @@ public class Hags_Elevator_Control : MonoBehaviour
     public bool hagIsOntheLoose;
     bool doorPreventedFromOpening = true;
     bool isSwitchPulled = false;
-    bool isElevatorHumAudioPlaying = true;
+    bool isElevatorHumStopped = true;
 
     /// <summary>
     /// This is looked up on every access and returns the first AudioSource on this object.
@@ -212,11 +212,10 @@ public class Hags_Elevator_Control : MonoBehaviour
             liftTime = 6f;
         }
        
-        // isElevatorHumAudioPlaying is true while the hum is stopped. It flips to false after
-        // Play, so the hum starts once per trip.
-        if (liftIsMoving && isElevatorHumAudioPlaying)
+        // isElevatorHumStopped flips to false after Play, so the hum starts once per trip.
+        if (liftIsMoving && isElevatorHumStopped)
         {
-            isElevatorHumAudioPlaying = false;
+            isElevatorHumStopped = false;
             elevatorHumAudioSource.Play();
 
             if (elfPassengerPresent)
@@ -228,9 +227,9 @@ public class Hags_Elevator_Control : MonoBehaviour
         }
 
         // Pauses the hum when the lift stops and re-arms it for the next trip.
-        if (!liftIsMoving && !isElevatorHumAudioPlaying)
+        if (!liftIsMoving && !isElevatorHumStopped)
         {
-            isElevatorHumAudioPlaying = true;
+            isElevatorHumStopped = true;
             elevatorHumAudioSource.Pause();
         }
 
