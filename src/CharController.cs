@@ -105,12 +105,12 @@ public class CharController : MonoBehaviour
 
     // ____PRIVATE VARIABLES____
     // private variable trackers
-    private float moveSpeed = .55f; // slower speed
+    private float moveSeconds = .55f; // slower speed
     /// <summary>
-    /// Duration in seconds of a 90 degree turn, and moveSpeed is the duration of a one-tile slide,
-    /// not a speed; larger values make motion slower.
+    /// Duration in seconds of a 90 degree turn, as moveSeconds is the duration of a one-tile slide;
+    /// larger values make motion slower.
     /// </summary>
-    private float rotateSpeed = .5f; // slower speed
+    private float rotateSeconds = .5f; // slower speed
 
     private string doorTag = "Door";
     private string wallTag = "Wall";
@@ -700,7 +700,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionForward && !obstructionMonsterForward)
             {
-                StartCoroutine(SlideForwardOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideForwardOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -731,7 +731,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionBackward && !obstructionMonsterBackward)
             {
-                StartCoroutine(SlideBackOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideBackOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -762,7 +762,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionLeft && !obstructionMonsterLeft)
             {
-                StartCoroutine(SlideLeftOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideLeftOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -793,7 +793,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionRight && !obstructionMonsterRight)
             {
-                StartCoroutine(SlideRightOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideRightOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -816,7 +816,7 @@ public class CharController : MonoBehaviour
         {
             // rotate character 90 degrees to the left
             Quaternion end = transform.rotation * Quaternion.Euler(0, -90, 0);
-            StartCoroutine(RotateLeftOverSeconds(this.gameObject, end, rotateSpeed));
+            StartCoroutine(RotateLeftOverSeconds(this.gameObject, end, rotateSeconds));
         }
     }
 
@@ -828,7 +828,7 @@ public class CharController : MonoBehaviour
         {
             // rotate character 90 degrees to the right
             Quaternion end = transform.rotation * Quaternion.Euler(0, 90, 0);
-            StartCoroutine(RotateRightOverSeconds(this.gameObject, end, rotateSpeed));
+            StartCoroutine(RotateRightOverSeconds(this.gameObject, end, rotateSeconds));
         }
     }
     #endregion Switch Cases Onscreen Button Presses
