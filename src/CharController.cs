@@ -98,19 +98,19 @@ public class CharController : MonoBehaviour
     public GameObject CHAR_Oli_Ref;
 
     /// <summary>
-    /// Unused in the shown code; the monster rays here use Mathf.Infinity as their length.
+    /// Unused; the monster rays here use Mathf.Infinity as their length.
     /// </summary>
     public float monsterFwdRayLength = 3f; // ray to determine how far away monsters are, use constants to avoid .55 float point issue
 
 
     // ____PRIVATE VARIABLES____
     // private variable trackers
-    private float moveSpeed = .55f; // slower speed
+    private float moveSeconds = .55f; // slower speed
     /// <summary>
-    /// Duration in seconds of a 90 degree turn, and moveSpeed is the duration of a one-tile slide,
-    /// not a speed; larger values make motion slower.
+    /// Duration in seconds of a 90 degree turn, as moveSeconds is the duration of a one-tile slide;
+    /// larger values make motion slower.
     /// </summary>
-    private float rotateSpeed = .5f; // slower speed
+    private float rotateSeconds = .5f; // slower speed
 
     private string doorTag = "Door";
     private string wallTag = "Wall";
@@ -468,7 +468,7 @@ public class CharController : MonoBehaviour
 
         // Rounds x and z of the target to whole units and snaps there, e.g. 2.99997 becomes 3; y
         // is kept as given.
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -500,7 +500,7 @@ public class CharController : MonoBehaviour
 
         movingBackward = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -519,7 +519,7 @@ public class CharController : MonoBehaviour
 
         movingLeft = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -538,7 +538,7 @@ public class CharController : MonoBehaviour
 
         movingRight = false;
 
-        MyPositionRounded(new Vector3(end.x, end.y, end.z)); // run logic to round off the decimal positions to check the grid
+        MyPositionRounded(end); // run logic to round off the decimal positions to check the grid
         PressableButton = true; // set pressable stairs back to true
     }
 
@@ -700,7 +700,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionForward && !obstructionMonsterForward)
             {
-                StartCoroutine(SlideForwardOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideForwardOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -731,7 +731,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionBackward && !obstructionMonsterBackward)
             {
-                StartCoroutine(SlideBackOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideBackOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -762,7 +762,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionLeft && !obstructionMonsterLeft)
             {
-                StartCoroutine(SlideLeftOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideLeftOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -793,7 +793,7 @@ public class CharController : MonoBehaviour
 
             if (!obstructionRight && !obstructionMonsterRight)
             {
-                StartCoroutine(SlideRightOverSeconds(this.gameObject, start, end, moveSpeed));
+                StartCoroutine(SlideRightOverSeconds(this.gameObject, start, end, moveSeconds));
 
                 // animate foot fall
                 AudioManager.instance.modulatePitch("footFall");
@@ -816,7 +816,7 @@ public class CharController : MonoBehaviour
         {
             // rotate character 90 degrees to the left
             Quaternion end = transform.rotation * Quaternion.Euler(0, -90, 0);
-            StartCoroutine(RotateLeftOverSeconds(this.gameObject, end, rotateSpeed));
+            StartCoroutine(RotateLeftOverSeconds(this.gameObject, end, rotateSeconds));
         }
     }
 
@@ -828,7 +828,7 @@ public class CharController : MonoBehaviour
         {
             // rotate character 90 degrees to the right
             Quaternion end = transform.rotation * Quaternion.Euler(0, 90, 0);
-            StartCoroutine(RotateRightOverSeconds(this.gameObject, end, rotateSpeed));
+            StartCoroutine(RotateRightOverSeconds(this.gameObject, end, rotateSeconds));
         }
     }
     #endregion Switch Cases Onscreen Button Presses
@@ -968,7 +968,7 @@ public class CharController : MonoBehaviour
                 monsterForward = true;
                 Transform objectHit = remoteMonsterForward.collider.transform;
                 // if a monster is within 2 "spaces" near the char, it will wake up and move to obstruct the char, so we can no longer move where we would like around them
-                distanceToTargetIdentifiedForward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedForward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -983,7 +983,7 @@ public class CharController : MonoBehaviour
             {
                 monsterBackward = true;
                 Transform objectHit = remoteMonsterBackward.collider.transform;
-                distanceToTargetIdentifiedBackward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedBackward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -1001,7 +1001,7 @@ public class CharController : MonoBehaviour
             {
                 monsterRight = true;
                 Transform objectHit = remoteMonsterRight.collider.transform;
-                distanceToTargetIdentifiedRightward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedRightward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
@@ -1015,7 +1015,7 @@ public class CharController : MonoBehaviour
             {
                 monsterLeft = true;
                 Transform objectHit = remoteMonsterLeft.collider.transform;
-                distanceToTargetIdentifiedLeftward = Vector3.Distance(objectHit.transform.position, transform.position);
+                distanceToTargetIdentifiedLeftward = Vector3.Distance(objectHit.position, transform.position);
             }
         }
         else
