@@ -23,7 +23,7 @@ public class Object_Spawner : MonoBehaviour
     void Start()
     {
         // Throws in Start if spawnObject is unassigned.
-        resourceName = spawnObject.name.ToString();
+        resourceName = spawnObject.name;
         rotation = transform.rotation;    
     }
 
