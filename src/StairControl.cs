@@ -33,7 +33,7 @@ public class StairControl : MonoBehaviour
     /// <summary>
     /// Looked up on every access, so this object must carry an AudioSource.
     /// </summary>
-    new AudioSource source => GetComponent<AudioSource>();
+    AudioSource source => GetComponent<AudioSource>();
 
     void Start()
     {
