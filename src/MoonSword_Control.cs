@@ -37,7 +37,6 @@ public class MoonSword_Control : MonoBehaviour
 
         //Setup Animator
         animatorRef = MoonswordArmsRef.GetComponent<Animator>();
-        RuntimeAnimatorController myController = animatorRef.runtimeAnimatorController;
         // Overrides the default 1 second with the SwordSwing clip length when such a clip exists.
         UpdateAnimClipTimes();
 
