@@ -231,18 +231,18 @@ public class StairControl : MonoBehaviour
     void FixedUpdate()
     {
         Debug.DrawRay(LowerRay_Origin, -transform.right, Color.green, 1.0f);
-        RaycastHit MonsterLowerHit;
-        if (Physics.Raycast(LowerRay_Origin, -transform.right, out MonsterLowerHit, rayCastDist, Layer))
+        RaycastHit lowerHit;
+        if (Physics.Raycast(LowerRay_Origin, -transform.right, out lowerHit, rayCastDist, Layer))
         {
-            if (MonsterLowerHit.collider.CompareTag(enemyTag))
+            if (lowerHit.collider.CompareTag(enemyTag))
             {
                 monsterIsInTheWay = true;
             }
-            if (MonsterLowerHit.collider.CompareTag(playerTag))
+            if (lowerHit.collider.CompareTag(playerTag))
             {
                 playerIsAtTheBottom = true;
                 playerIsAtTheTop = false;
-                PlayerRef = MonsterLowerHit.transform.gameObject;
+                PlayerRef = lowerHit.transform.gameObject;
             }
         }
         else
@@ -252,24 +252,24 @@ public class StairControl : MonoBehaviour
         }
 
         Debug.DrawRay(UpperRay_Origin, transform.right, Color.red, 1.0f);
-        RaycastHit MonsterUpperHit;
-        if (Physics.Raycast(UpperRay_Origin, transform.right, out MonsterUpperHit, rayCastDist, Layer))
+        RaycastHit upperHit;
+        if (Physics.Raycast(UpperRay_Origin, transform.right, out upperHit, rayCastDist, Layer))
         {
-            if (MonsterUpperHit.collider.CompareTag(enemyTag))
+            if (upperHit.collider.CompareTag(enemyTag))
             {
                 monsterIsInTheWay = true;
             }
-            if (MonsterUpperHit.collider.CompareTag(playerTag))
+            if (upperHit.collider.CompareTag(playerTag))
             {
                 playerIsAtTheTop = true;
                 playerIsAtTheBottom = false;
-                PlayerRef = MonsterUpperHit.transform.gameObject;
+                PlayerRef = upperHit.transform.gameObject;
             }
         }
         else
         {
             // A miss here keeps a monster that the lower ray saw.
-            monsterIsInTheWay = MonsterLowerHit.collider != null && MonsterLowerHit.collider.CompareTag(enemyTag);
+            monsterIsInTheWay = lowerHit.collider != null && lowerHit.collider.CompareTag(enemyTag);
             playerIsAtTheTop = false;
         }
     }
