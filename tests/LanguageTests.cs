@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The language job: the menu's language panel as the start builds it, and the I2 example scripts.</summary>
+/// <summary>The languages: the menu's language panel as the start builds it, and the I2 example scripts.</summary>
 public class LanguageTests : WorldTest
 {
     static void Do(params string[] lines) { foreach (string line in lines) PlayerProgram.Execute(line); }
