@@ -218,7 +218,7 @@ public class PropTests : WorldTest
         Floor(0, 1);
         GameObject door = Box("PortalDoor", new Vector3(0, 0.5f, 1), Vector3.one * 0.9f, trigger: true);
         door.AddComponent<AudioSource>();
-        door.AddComponent(doorType).GetType().GetField("nextLevelNumber").SetValue(door.GetComponent(doorType), 2);
+        doorType.GetField("nextLevelNumber").SetValue(door.AddComponent(doorType), 2);
         StartAt(new Vector3(0, 0.5f, 0));
         HealthManager.instance.playerHealth = 60;
         HealthManager.instance.manaHealth = 40;
