@@ -49,8 +49,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = new Vector3(0, 0, 0);
-        public Vector3 size = new Vector3(1, 1, 1);
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
 
         internal override Physics.Shape GetShape()
         {
@@ -59,7 +59,7 @@ namespace UnityEngine
             return new Physics.Shape
             {
                 c = transform.TransformPoint(center),
-                ax = new[] { q * new Vector3(1, 0, 0), q * new Vector3(0, 1, 0), q * new Vector3(0, 0, 1) },
+                ax = new[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward },
                 e = new[] { MathF.Abs(size.x * s.x) / 2, MathF.Abs(size.y * s.y) / 2, MathF.Abs(size.z * s.z) / 2 },
             };
         }
@@ -67,7 +67,7 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center = new Vector3(0, 0, 0);
+        public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
 
         internal override Physics.Shape GetShape()
@@ -80,11 +80,11 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; } = new Vector3(0, 0, 0);
+        public Vector3 velocity { get; set; } = Vector3.zero;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public float mass { get; set; } = 1f;
-        internal Vector3 pendingForce = new Vector3(0, 0, 0);
+        internal Vector3 pendingForce = Vector3.zero;
 
         // ForceMode.Force: summed until the next fixed step, then velocity += force / mass * fixedDeltaTime.
         public void AddForce(Vector3 force) { pendingForce = pendingForce + force; }
@@ -176,16 +176,15 @@ namespace UnityEngine
         internal static void FixedStep()
         {
             float dt = Time.fixedDeltaTime;
-            List<GameObject> all = StandIn.AllGameObjects.ToList();
-            foreach (GameObject go in all)
+            foreach (GameObject go in StandIn.AllGameObjects)
             {
                 if (go == null || !go.activeInHierarchy) continue;
                 foreach (Rigidbody rb in go.GetComponents<Rigidbody>())
                 {
-                    if (rb.isKinematic) { rb.pendingForce = new Vector3(0, 0, 0); continue; }
+                    if (rb.isKinematic) { rb.pendingForce = Vector3.zero; continue; }
                     Vector3 v = rb.velocity + rb.pendingForce * (dt / (rb.mass > 0 ? rb.mass : 1f));
                     if (rb.useGravity) v = v + gravity * dt;
-                    rb.pendingForce = new Vector3(0, 0, 0);
+                    rb.pendingForce = Vector3.zero;
                     rb.velocity = v;
                     rb.transform.position = rb.transform.position + v * dt;
                 }
@@ -255,7 +254,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider> LiveColliders()
         {
-            foreach (GameObject go in StandIn.AllGameObjects.ToList())
+            foreach (GameObject go in StandIn.AllGameObjects)
             {
                 if (go == null || !go.activeInHierarchy) continue;
                 foreach (Collider c in go.GetComponents<Collider>())
@@ -272,7 +271,7 @@ namespace UnityEngine
         // Entry distance of a ray (unit dir) into a shape; false if missed or the origin is inside.
         static bool RayShape(Vector3 o, Vector3 d, Shape s, out float t, out Vector3 normal)
         {
-            t = 0; normal = new Vector3(0, 0, 0);
+            t = 0; normal = Vector3.zero;
             Vector3 oc = o - s.c;
             if (s.sphere)
             {
@@ -325,14 +324,14 @@ namespace UnityEngine
             if (s.sphere)
             {
                 float len = MathF.Sqrt(Dot(d, d));
-                normal = len > 1e-6f ? d * (1f / len) : new Vector3(0, 1, 0);
+                normal = len > 1e-6f ? d * (1f / len) : Vector3.up;
                 point = s.c + normal * s.r;
                 return;
             }
             Vector3 q = ClosestInBox(s, p);
-            Vector3 out_ = p - q;
-            float ol = MathF.Sqrt(Dot(out_, out_));
-            if (ol > 1e-6f) { point = q; normal = out_ * (1f / ol); return; }
+            Vector3 outward = p - q;
+            float outwardLength = MathF.Sqrt(Dot(outward, outward));
+            if (outwardLength > 1e-6f) { point = q; normal = outward * (1f / outwardLength); return; }
             // p inside the box: push out through the nearest face.
             int best = 0; float bestGap = float.PositiveInfinity, bestSign = 1;
             for (int i = 0; i < 3; i++)

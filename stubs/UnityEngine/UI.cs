@@ -122,7 +122,7 @@ namespace UnityEngine.UI
             }
         }
 
-        private void Awake() { CanvasRenderer unused = canvasRenderer; }
+        private void Awake() { _ = canvasRenderer; }
 
         // Fades the CanvasRenderer's alpha from its current value to alpha over duration seconds (scaled time
         // unless ignoreTimeScale).
