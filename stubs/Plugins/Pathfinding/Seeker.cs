@@ -66,12 +66,12 @@ namespace Pathfinding
             return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y && p.z >= b.min.z && p.z <= b.max.z;
         }
 
-        // Whether the segment a-b passes through the box (slab test); a segment that starts inside may leave it.
-        static bool Crosses(Box b, Vector3 a, Vector3 e)
+        // Whether the segment from start to end passes through the box (slab test); a segment that starts inside may leave it.
+        static bool Crosses(Box b, Vector3 start, Vector3 end)
         {
-            if (Inside(b, a)) return false;
+            if (Inside(b, start)) return false;
             float t0 = 0f, t1 = 1f;
-            float[] from = { a.x, a.y, a.z }, d = { e.x - a.x, e.y - a.y, e.z - a.z };
+            float[] from = { start.x, start.y, start.z }, d = { end.x - start.x, end.y - start.y, end.z - start.z };
             float[] lo = { b.min.x, b.min.y, b.min.z }, hi = { b.max.x, b.max.y, b.max.z };
             for (int i = 0; i < 3; i++)
             {
